@@ -17,7 +17,7 @@ namespace SROPreMasivo
     {
         #region Variables Privadas
 
-        private SROPreMasivo.SROService.RSMServiceSoapClient ServiceClient = null;
+        private SROMasivo.SROService.RSMServiceSoapClient ServiceClient = null;
 
         #endregion
         public ActualizarSROM()
@@ -143,7 +143,7 @@ namespace SROPreMasivo
         }
         private void ActualizarSROMasivo()
         {
-            SROPreMasivo.SROService.ResponseEnviarArchivos[] ArchivoTransferidos = null;
+            SROMasivo.SROService.ResponseEnviarArchivos[] ArchivoTransferidos = null;
             try
             {
 
@@ -157,7 +157,7 @@ namespace SROPreMasivo
                 ArchivoTransferidos = ServiceClient.UpdateSROM();
                 this.Invoke(gifDelegate, new object[] { false, "Instalando Actualización..." });
                 System.Threading.Thread.Sleep(5000);
-                foreach (SROPreMasivo.SROService.ResponseEnviarArchivos archivo in ArchivoTransferidos)
+                foreach (SROMasivo.SROService.ResponseEnviarArchivos archivo in ArchivoTransferidos)
                     this.CreateFile(archivo.FileName, archivo.Value, archivo.Size);
 
                 this.ReemplazarArchivos(ArchivoTransferidos);
@@ -185,11 +185,11 @@ namespace SROPreMasivo
                 Application.Exit();
             }
         }        
-        private void RestaurarArchivosActuales(SROPreMasivo.SROService.ResponseEnviarArchivos[] ArchivoTransferidos)
+        private void RestaurarArchivosActuales(SROMasivo.SROService.ResponseEnviarArchivos[] ArchivoTransferidos)
         {
             if (ArchivoTransferidos != null)
             {
-                foreach (SROPreMasivo.SROService.ResponseEnviarArchivos archivo in ArchivoTransferidos)
+                foreach (SROMasivo.SROService.ResponseEnviarArchivos archivo in ArchivoTransferidos)
                 {
                     string archivoBackUp = RutaDentroDeCarpeta(@ConfigurationSettings.AppSettings["UpdateBackFolder"], archivo.FileName);
                     string archivoOriginal = RutaDentroDeCarpeta(Application.StartupPath, archivo.FileName);
@@ -214,11 +214,11 @@ namespace SROPreMasivo
             foreach (string dir in Directory.GetFiles(ConfigurationSettings.AppSettings["UpdateBackFolder"]))
                 File.Delete(dir);
         }
-        private void ReemplazarArchivos(SROPreMasivo.SROService.ResponseEnviarArchivos[] ArchivoTransferidos)
+        private void ReemplazarArchivos(SROMasivo.SROService.ResponseEnviarArchivos[] ArchivoTransferidos)
         {
             
             
-            foreach (SROPreMasivo.SROService.ResponseEnviarArchivos archivo in ArchivoTransferidos)
+            foreach (SROMasivo.SROService.ResponseEnviarArchivos archivo in ArchivoTransferidos)
             {
                 string archivoTemp = RutaDentroDeCarpeta(ConfigurationSettings.AppSettings["UpdateTempFolder"], archivo.FileName);
                 string archivoActual = RutaDentroDeCarpeta(Application.StartupPath, archivo.FileName);                
@@ -264,10 +264,10 @@ namespace SROPreMasivo
         }
         private static string RutaDentroDeCarpeta(string carpetaBase, string nombreArchivo)
         {
-            string baseCompleta = Path.GetFullPath(carpetaBase + @"\");
+            string baseCompleta = Path.GetFullPath(carpetaBase + Path.DirectorySeparatorChar);
             if (!baseCompleta.EndsWith(Path.DirectorySeparatorChar.ToString()))
                 baseCompleta += Path.DirectorySeparatorChar;
-            string ruta = Path.GetFullPath(carpetaBase + @"\" + nombreArchivo);
+            string ruta = Path.GetFullPath(carpetaBase + Path.DirectorySeparatorChar + nombreArchivo);
             if (!ruta.StartsWith(baseCompleta, StringComparison.OrdinalIgnoreCase))
                 throw new Exception("Nombre de archivo de actualización no válido: " + nombreArchivo);
             return ruta;
@@ -276,7 +276,7 @@ namespace SROPreMasivo
         {
             try
             {
-                ServiceClient = new SROPreMasivo.SROService.RSMServiceSoapClient();
+                ServiceClient = new SROMasivo.SROService.RSMServiceSoapClient();
                 ServicePointManager.ServerCertificateValidationCallback = delegate(object obj, System.Security.Cryptography.X509Certificates.X509Certificate certificate, System.Security.Cryptography.X509Certificates.X509Chain chain, System.Net.Security.SslPolicyErrors errors)
                 {
                     return errors == System.Net.Security.SslPolicyErrors.None;

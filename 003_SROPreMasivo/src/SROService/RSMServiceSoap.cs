@@ -1,5 +1,6 @@
 using System.CodeDom.Compiler;
 using System.ServiceModel;
+using SROMasivo.SROService;
 
 namespace SROPreMasivo.SROService
 {

@@ -3,7 +3,7 @@ using System.Data;
 using System.Reflection;
 using System.Text.RegularExpressions;
 using System.Linq;
-using SL.Enumeradores;
+using static SL.Enumeradores;
 using System;
 using System.Globalization;
 

@@ -10,14 +10,9 @@ using System.Configuration;
 using System.Windows.Forms;
 using System.Net;
 using System.Linq;
-using SRODesktop.CustomRules;
 using Microsoft.Practices.EnterpriseLibrary.Logging;
 using System.Globalization;
 using System.IO.Compression;
-using Microsoft.Practices.EnterpriseLibrary.Logging.Configuration;
-using SRODesktop.Controles;
-using SRODesktop.WSWebService;
-using SRODesktop.ListasExternas;
 using SL;
 
 namespace SRODesktop.Helper
