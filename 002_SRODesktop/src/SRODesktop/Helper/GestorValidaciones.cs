@@ -2396,22 +2396,22 @@ namespace SRODesktop.Helper
                         case TipoDocumento.Libreta_Cívica:
                             if (!Regex.IsMatch(docValVal, "^[1-9]\\d{0,7}$"))
                             {
-                                result = "El valor del campo " + docTipoControl + " no es un nro de " + docTipoVal + " válido";
+                                result = "El valor del campo " + docValControl + " no es un nro de " + docTipoVal + " válido";
                             }
                             int cantDig = 3;
                             if (result == "" && docValVal.Length < cantDig)
                             {
-                                result = string.Format("El valor del campo {0} debe ser mayor o igual a {1} dígitos", docTipoControl, cantDig);
+                                result = string.Format("El valor del campo {0} debe ser mayor o igual a {1} dígitos", docValControl, cantDig);
                             }
                             break;
                         default:
                             if (!Regex.IsMatch(docValVal, "^[a-zA-Z0-9]+$"))
                             {
-                                result = "El valor del campo " + docTipoControl + " contiene caracteres inválidos";
+                                result = "El valor del campo " + docValControl + " contiene caracteres inválidos";
                             }
                             else if (!docValVal.TrimStart('0').Equals(docValVal))
                             {
-                                result = "El campo " + docTipoControl + " no posee un valor de " + docTipoVal + " válido. Si el valor ingresado comienza con ceros a la izquierda quitarlos.";
+                                result = "El campo " + docValControl + " no posee un valor de " + docTipoVal + " válido. Si el valor ingresado comienza con ceros a la izquierda quitarlos.";
                             }
                             break;
                     }
@@ -2966,29 +2966,29 @@ namespace SRODesktop.Helper
                         case "ISIN":
                             if (!Regex.IsMatch(docValVal, @"^\b([A-Z]{2})((?![A-Z]{9}\b)[A-Z0-9]{9})([0-9])\b$"))
                             {
-                                result = "El valor del campo " + docTipoControl + " no es un código identificatorio del VN de tipo " + docTipoVal;
+                                result = "El valor del campo " + docValControl + " no es un código identificatorio del VN de tipo " + docTipoVal;
                             }
                             break;
                         case "SEDOL":
                             if (docValVal.Length != 7)
                             {
-                                result = "El valor del campo " + docTipoControl + " no es un nro de " + docTipoVal + " válido";
+                                result = "El valor del campo " + docValControl + " no es un nro de " + docTipoVal + " válido";
                             }
                             break;
                         case "CUSIP":
                             if (docValVal.Length != 9)
                             {
-                                result = "El valor del campo " + docTipoControl + " no es un nro de " + docTipoVal + " válido";
+                                result = "El valor del campo " + docValControl + " no es un nro de " + docTipoVal + " válido";
                             }
                             break;
                         default:
                             if (!Regex.IsMatch(docValVal, "^[a-zA-Z0-9]+$"))
                             {
-                                result = "El valor del campo " + docTipoControl + " contiene caracteres inválidos";
+                                result = "El valor del campo " + docValControl + " contiene caracteres inválidos";
                             }
                             else if (!docValVal.TrimStart('0').Equals(docValVal))
                             {
-                                result = "El campo " + docTipoControl + " no posee un valor de " + docTipoVal + " válido. Si el valor ingresado comienza con ceros a la izquierda quitarlos.";
+                                result = "El campo " + docValControl + " no posee un valor de " + docTipoVal + " válido. Si el valor ingresado comienza con ceros a la izquierda quitarlos.";
                             }
                             break;
                     }
@@ -3302,7 +3302,7 @@ namespace SRODesktop.Helper
             decimal valorFinal = new decimal(0);
             if (!decimal.TryParse(value, System.Globalization.NumberStyles.Any, CultureInfo.InvariantCulture, out valorFinal))
             {
-                return string.Format("El elemento <{0}> con valor [{1}] posee formato de número decimal.", FormatearLabel(label), value);
+                return string.Format("El elemento <{0}> con valor [{1}] no posee formato de número decimal.", FormatearLabel(label), value);
             }
             else
             {

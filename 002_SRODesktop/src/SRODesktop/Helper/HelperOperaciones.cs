@@ -484,7 +484,7 @@ namespace SRODesktop.Helper
                 // count as duplicates.
                 if (!string.IsNullOrEmpty(valorAValidar.ToString().Trim()))
                 {
-                    if (valorAValidar.ToString().Trim() != "Elegir...")
+                    if (valorAValidar.ToString().Trim() != "elegir...")
                     {
                         universoValoresAValidar.Add(valorAValidar.ToLower().Trim());
                     }
@@ -667,10 +667,6 @@ namespace SRODesktop.Helper
                 if (cantidadEsperada != cantidadCalculada)
                 {
                     MensajeRetorno = MensajeRetorno + "En la sección "+ parameters[1].Trim() + " para el registro identificado con " + Identificacion_del_producto_Valor + ", el valor ingresado en el campo "+ parameters[2].Trim() +" no coincide con lo cargado en la sección "+parameters[0].Trim()+". ";
-                }
-                else
-                {
-                    MensajeRetorno = string.Empty;
                 }
 
             }
@@ -2210,8 +2206,8 @@ namespace SRODesktop.Helper
 
         /// <summary>
         /// Exactly two parameters are required. The rule text after ':' is "A-B": when the first
-        /// value is A, the second must be B. "ValidarExclusionValores:Si-No" with a first value
-        /// "Si" and a second value "Sí" produces the message.
+        /// value is A, the second must not be B. "ValidarExclusionValores:Si-No" with a first value
+        /// "Si" and a second value "No" produces the message.
         /// </summary>
         public string ValidarExclusionValores(string[] funcioncompleta, string[] parameters, object[] parametros)
         {
@@ -2233,7 +2229,7 @@ namespace SRODesktop.Helper
             string funcion = funcioncompleta[0].Split('|')[0].Split(':')[1];
             string[] valoresExcluidos = funcion.Split('-');
 
-            if (valorElemento1 == valoresExcluidos[0] && valorElemento2 != valoresExcluidos[1])
+            if (valorElemento1 == valoresExcluidos[0] && valorElemento2 == valoresExcluidos[1])
             {
                 msj = string.Format("La opción [{0}] en el elemento <{1}> no se puede seleccionar en caso de haberse seleccionado la opción [{2}] en el elemento <{3}>.",
                     valorElemento1, nameElemento1, valorElemento2, nameElemento2);
@@ -2263,7 +2259,7 @@ namespace SRODesktop.Helper
                         if (r1[col1].ToString() == r2[col2].ToString())
                         {
                             msj = string.Format("El valor [{0}] del elemento <{1}> no puede repetirse en {2}",
-                                FormatearLabel(col1), dt1.TableName, dt2.TableName);
+                                r1[col1], FormatearLabel(col1), dt2.TableName);
                             break;
                         }
                     }
@@ -2341,13 +2337,13 @@ namespace SRODesktop.Helper
             {
                 resultado = resultado + ValidarSumaIngresadaEnCampoPorSumaFilasEnTabla(funcioncompleta, parameters, parametros, ds);
             }
-            else if (funcioncompleta[0].Contains("ValidarExistenciaCampoTabla"))
-            {
-                resultado = resultado + ValidarExistenciaCampoTabla(funcioncompleta, parameters, parametros, ds);
-            }
             else if (funcioncompleta[0].Contains("ValidarExistenciaCampoTablaConFiltros"))
             {
                 resultado = resultado + ValidarExistenciaCampoTablaConFiltros(funcioncompleta, parameters, parametros, ds);
+            }
+            else if (funcioncompleta[0].Contains("ValidarExistenciaCampoTabla"))
+            {
+                resultado = resultado + ValidarExistenciaCampoTabla(funcioncompleta, parameters, parametros, ds);
             }
             else if (funcioncompleta[0].Contains("ValidarExistenciaMinimamenteUnValorEnGrilla"))
             {
@@ -2356,6 +2352,10 @@ namespace SRODesktop.Helper
             else if (funcioncompleta[0].Contains("ValidarExistenciaUnicamenteUnValorEnGrilla"))
             {
                 resultado = resultado + ValidarExistenciaUnicamenteUnValorEnGrilla(funcioncompleta, parameters, parametros, ds);
+            }
+            else if (funcioncompleta[0].Contains("ValidarExistenciaCondicionalUnicamenteUnValorEnGrilla"))
+            {
+                resultado = resultado + ValidarExistenciaCondicionalUnicamenteUnValorEnGrilla(funcioncompleta, parameters, parametros, ds);
             }
             else if (funcioncompleta[0].Contains("ValidarExistenciaCondicionalMinimamenteUnValorEnGrilla"))
             {
@@ -2532,7 +2532,7 @@ namespace SRODesktop.Helper
             }
             else if (funcioncompleta[0].Contains("valorMaximo:"))
             {
-                if (parametros != null && parametros[0] != null)
+                if (parametros != null && parametros[0] != null && (parametros[0] as Dictionary<string, object>).Count > 0)
                 {
                     resultado = resultado + valorMaximo(funcioncompleta, parametros, ds);
                 }
