@@ -4,7 +4,7 @@
 set -e
 cd "$(dirname "$0")/.."
 export SRO_RUN="$PWD/run/test"
-rm -rf "$SRO_RUN" && mkdir -p "$SRO_RUN/mail"
+rm -rf "$SRO_RUN" && mkdir -p "$SRO_RUN"
 dotnet build SRO.slnx -v q -nologo
 # SROMasivo stand-in: version 1.0.0 is the one installed, 2.0.0 the one the service serves.
 dotnet build stubs/SROMasivo -v q -nologo -p:Version=1.0.0 -o "$SRO_RUN/sromasivo-1"
