@@ -97,7 +97,7 @@ namespace StubServer
 
         static string Fault(string message)
         {
-            return new XElement(Soap + "Envelope", new XElement(Soap + "Body", new XElement(Soap + "Fault",
+            return new XElement(Soap + "Envelope", new XAttribute(XNamespace.Xmlns + "soap", Soap), new XElement(Soap + "Body", new XElement(Soap + "Fault",
                 new XElement("faultcode", "soap:Client"), new XElement("faultstring", message)))).ToString();
         }
 

@@ -126,11 +126,12 @@ namespace SROMasivo.SROService {
     }
     
     [System.CodeDom.Compiler.GeneratedCodeAttribute("System.Xml", "4.0.30319.0")]
-    [System.SerializableAttribute()]
     [System.Diagnostics.DebuggerStepThroughAttribute()]
     [System.Xml.Serialization.XmlTypeAttribute(Namespace="https://sro.uif.gob.ar/SROMasivoService")]
+    [System.Runtime.Serialization.DataContractAttribute(Namespace="https://sro.uif.gob.ar/SROMasivoService")]
     public partial class AuthenticationHeader {
         
+        [System.Runtime.Serialization.DataMemberAttribute()]
         public string Token { get; set; }
     }
     
