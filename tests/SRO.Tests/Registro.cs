@@ -1,5 +1,7 @@
 using System;
 using System.Collections.Generic;
+using System.Configuration;
+using System.Reflection;
 using System.Diagnostics;
 using Xunit;
 
@@ -17,6 +19,20 @@ namespace SRO.Tests
         public override void Write(string message) { parcial += message; }
         public override void WriteLine(string message) { Lineas.Add(parcial + message); parcial = ""; }
         protected override void Dispose(bool disposing) { Trace.Listeners.Remove(this); base.Dispose(disposing); }
+    }
+
+    /// <summary>Sets an appSetting of the test config, in the configuration that Mono's ConfigurationManager holds, until disposed.</summary>
+    public sealed class Ajuste : IDisposable
+    {
+        readonly string clave, anterior;
+        public Ajuste(string clave, string valor) { this.clave = clave; anterior = ConfigurationManager.AppSettings[clave]; Poner(valor); }
+        void Poner(string valor)
+        {
+            object sistema = typeof(ConfigurationManager).GetField("configSystem", BindingFlags.Static | BindingFlags.NonPublic).GetValue(null);
+            var config = (Configuration)sistema.GetType().GetProperty("Configuration", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(sistema);
+            config.AppSettings.Settings[clave].Value = valor;
+        }
+        public void Dispose() { Poner(anterior); }
     }
 
     public static class Entorno

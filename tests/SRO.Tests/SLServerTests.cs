@@ -13,20 +13,6 @@ namespace SRO.Tests
     /// <summary>SL's jobs that talk to servers: the stub server and the SMTP server that tests/run.sh starts.</summary>
     public class SLServerTests
     {
-        /// <summary>Sets an appSetting of the test config, in the configuration that Mono's ConfigurationManager holds, until disposed.</summary>
-        sealed class Ajuste : IDisposable
-        {
-            readonly string clave, anterior;
-            public Ajuste(string clave, string valor) { this.clave = clave; anterior = ConfigurationManager.AppSettings[clave]; Poner(valor); }
-            void Poner(string valor)
-            {
-                object sistema = typeof(ConfigurationManager).GetField("configSystem", BindingFlags.Static | BindingFlags.NonPublic).GetValue(null);
-                var config = (Configuration)sistema.GetType().GetProperty("Configuration", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(sistema);
-                config.AppSettings.Settings[clave].Value = valor;
-            }
-            public void Dispose() { Poner(anterior); }
-        }
-
         static string UltimoCorreo(int antes)
         {
             string[] nuevos = Directory.GetFiles(Path.Combine(Entorno.Run, "mail", "new"));
