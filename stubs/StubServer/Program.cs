@@ -183,13 +183,9 @@ namespace StubServer
                 return Item(ns, "r", "Error", "Tipo de operación inexistente: " + tipo);
             var settings = new XmlReaderSettings { ValidationType = ValidationType.Schema };
             settings.Schemas.Add(XmlSchema.Read(new StringReader(File.ReadAllText(schema)), null));
-            string targetNamespace = settings.Schemas.Schemas().Cast<XmlSchema>().First().TargetNamespace;
-            XElement doc = XElement.Parse(xml);
-            foreach (XElement e in doc.DescendantsAndSelf().Where(e => e.Name.Namespace == XNamespace.None))
-                e.Name = XName.Get(e.Name.LocalName, targetNamespace ?? "");
             try
             {
-                using (XmlReader reader = XmlReader.Create(new StringReader(doc.ToString()), settings))
+                using (XmlReader reader = XmlReader.Create(new StringReader(xml), settings))
                     while (reader.Read()) { }
             }
             catch (XmlSchemaException ex)

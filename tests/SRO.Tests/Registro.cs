@@ -21,7 +21,7 @@ namespace SRO.Tests
         protected override void Dispose(bool disposing) { Trace.Listeners.Remove(this); base.Dispose(disposing); }
     }
 
-    /// <summary>Sets an appSetting of the test config, in the configuration that Mono's ConfigurationManager holds, until disposed.</summary>
+    /// <summary>Sets (or, with null, removes) an appSetting of the test config, in the configuration that Mono's ConfigurationManager holds, until disposed.</summary>
     public sealed class Ajuste : IDisposable
     {
         readonly string clave, anterior;
@@ -30,7 +30,9 @@ namespace SRO.Tests
         {
             object sistema = typeof(ConfigurationManager).GetField("configSystem", BindingFlags.Static | BindingFlags.NonPublic).GetValue(null);
             var config = (Configuration)sistema.GetType().GetProperty("Configuration", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(sistema);
-            config.AppSettings.Settings[clave].Value = valor;
+            config.AppSettings.Settings.Remove(clave);
+            if (valor != null)
+                config.AppSettings.Settings.Add(clave, valor);
         }
         public void Dispose() { Poner(anterior); }
     }

@@ -62,6 +62,8 @@ namespace SRO.Tests
             Assert.Equal("0123456789abcdef", Settings.Get("key"));
             Assert.Equal(new[] { "uno", "dos", "tres" }, Settings.GetList("Listado"));
             Assert.Equal("POSTGRESQL", GestorUtilidades.ObtenerMotorBaseDatosMatriz());
+            using (new Ajuste("MotorBaseDatosMatriz", "SQLSERVER"))
+                Assert.Equal("SQLSERVER", GestorUtilidades.ObtenerMotorBaseDatosMatriz());
             using (var registro = new Registro())
             {
                 Assert.Null(Settings.GetList("NoExiste"));
