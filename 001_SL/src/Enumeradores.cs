@@ -284,6 +284,10 @@ namespace SL
                 case (int)Enumeradores.EstadoNotificacionMasiva.Error:
                     nombre = Enumeradores.EstadoNotificacionMasiva.Error.ToString();
                     break;
+
+                case (int)Enumeradores.EstadoNotificacionMasiva.Preparando:
+                    nombre = Enumeradores.EstadoNotificacionMasiva.Preparando.ToString();
+                    break;
             }
 
             return nombre;

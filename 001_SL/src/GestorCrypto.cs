@@ -49,7 +49,7 @@ namespace SL
 
         public static string EncriptarCodificar(string inputText)
         {
-            byte[] inputByteArray = Encoding.ASCII.GetBytes(inputText);
+            byte[] inputByteArray = Encoding.UTF8.GetBytes(inputText);
             byte[] encryptedData;
 
             //Creamos un MemoryStream para devolver el cifrado como una cadena Base64

@@ -44,7 +44,7 @@ namespace SL {
         {
             try
             {
-                RegistrarErrorBLL(new Exception("Objeto BIZ:" + JsonConvert.SerializeObject(objec)));
+                RegistrarErrorBLL(new Exception("Objeto BIZ:" + JsonConvert.SerializeObject(objec), e));
             }
             catch (Exception)
             {

@@ -525,8 +525,10 @@ namespace SL
                         {
                             sb.Append("&#");
                             // The invariant culture keeps the number in plain ASCII digits
-                            // whatever the thread culture is.
-                            sb.Append(((int)text[i]).ToString(CultureInfo.InvariantCulture));
+                            // whatever the thread culture is. A surrogate pair is written as the
+                            // one character it stands for.
+                            int codigo = char.IsSurrogatePair(text, i) ? char.ConvertToUtf32(text, i++) : text[i];
+                            sb.Append(codigo.ToString(CultureInfo.InvariantCulture));
                             sb.Append(";");
                         }
                         else

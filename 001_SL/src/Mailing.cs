@@ -100,23 +100,27 @@ namespace SL
                 // MailMessage rejects a null or empty from or to; to may hold several addresses
                 // separated by commas. Any failure in this block, including SMTP errors, is
                 // rethrown as a plain Exception with only the original message.
-                MailMessage mailItem = new MailMessage(from, to, subject, body);
-                foreach (string CC in cc)
+                using (MailMessage mailItem = new MailMessage(from, to, subject, body))
                 {
-                    // Each entry must be a well-formed address, or Add throws FormatException.
-                    mailItem.CC.Add(CC);
-                }
-                mailItem.Priority = MailPriority.Low;
-                // The body carries <br> tags from the test prefix and the notice, so it has to be
-                // sent as HTML.
-                mailItem.IsBodyHtml = true;
+                    foreach (string CC in cc)
+                    {
+                        // Each entry must be a well-formed address, or Add throws FormatException.
+                        mailItem.CC.Add(CC);
+                    }
+                    mailItem.Priority = MailPriority.Low;
+                    // The body carries <br> tags from the test prefix and the notice, so it has to be
+                    // sent as HTML.
+                    mailItem.IsBodyHtml = true;
 
-                // Only the host comes from SmtpServer; port and credentials come from the default
-                // SmtpClient configuration.
-                SmtpClient cliente = new SmtpClient(ConfigurationManager.AppSettings["SmtpServer"]);
-		              if(ConfigurationManager.AppSettings["SendMailTimeoutSegs"] != null)
-			                   cliente.Timeout = ( int.Parse(ConfigurationManager.AppSettings["SendMailTimeoutSegs"].PadRight(6,'0')) );
-                cliente.Send(mailItem);
+                    // Only the host comes from SmtpServer; port and credentials come from the default
+                    // SmtpClient configuration.
+                    using (SmtpClient cliente = new SmtpClient(ConfigurationManager.AppSettings["SmtpServer"]))
+                    {
+                        if(ConfigurationManager.AppSettings["SendMailTimeoutSegs"] != null)
+                            cliente.Timeout = ( int.Parse(ConfigurationManager.AppSettings["SendMailTimeoutSegs"]) * 1000 );
+                        cliente.Send(mailItem);
+                    }
+                }
 
             }
             catch (Exception e)
@@ -127,19 +131,22 @@ namespace SL
 
         private void SmtpClientSendException()
         {
-            MailMessage mailItem = new MailMessage(from, to, subject, body);
-            foreach (string CC in cc)
+            using (MailMessage mailItem = new MailMessage(from, to, subject, body))
             {
-                mailItem.CC.Add(CC);
-            }
-            mailItem.Priority = MailPriority.Low;
-            mailItem.IsBodyHtml = true;
+                foreach (string CC in cc)
+                {
+                    mailItem.CC.Add(CC);
+                }
+                mailItem.Priority = MailPriority.Low;
+                mailItem.IsBodyHtml = true;
 
-		
-            SmtpClient cliente = new SmtpClient(ConfigurationManager.AppSettings["SmtpServer"]);
-            if(ConfigurationManager.AppSettings["SendMailTimeoutSegs"] != null)
-                    cliente.Timeout = ( int.Parse(ConfigurationManager.AppSettings["SendMailTimeoutSegs"].PadRight(6,'0')) );
-            cliente.Send(mailItem);
+                using (SmtpClient cliente = new SmtpClient(ConfigurationManager.AppSettings["SmtpServer"]))
+                {
+                    if(ConfigurationManager.AppSettings["SendMailTimeoutSegs"] != null)
+                        cliente.Timeout = ( int.Parse(ConfigurationManager.AppSettings["SendMailTimeoutSegs"]) * 1000 );
+                    cliente.Send(mailItem);
+                }
+            }
         }
 
         public void SendMail()

@@ -19,6 +19,7 @@ namespace SRO.Tests
             Assert.DoesNotContain("/", cifrado);
             Assert.NotEqual(texto, cifrado);
             Assert.Equal(texto, GestorCrypto.Desencriptar(cifrado));
+            Assert.Equal("razón=Peña ñandú", GestorCrypto.Desencriptar(GestorCrypto.Encriptar("razón=Peña ñandú")));
         }
 
         public class Paquete { public string Nombre { get; set; } public List<int> Valores { get; set; } }
@@ -44,8 +45,9 @@ namespace SRO.Tests
                 GestorErrores.RegistrarErrorBLL(new DomainException("TAG", "de dominio"));
                 GestorBitacora.RegistrarBitacora(TraceEventType.Warning, "aviso");
                 GestorBitacora.RegistrarBitacora(TraceEventType.Information, "usuario1", "ingreso");
+                GestorErrores.RegistrarErrorBLL(new InvalidOperationException("con objeto"), new Paquete { Nombre = "p1" });
 
-                Assert.Equal(6, registro.Lineas.Count);
+                Assert.Equal(7, registro.Lineas.Count);
                 Assert.StartsWith("Exception Policy DAL: Error: System.InvalidOperationException: dal", registro.Lineas[0]);
                 Assert.StartsWith("Exception Policy UI: Error: System.InvalidOperationException: ui", registro.Lineas[1]);
                 Assert.StartsWith("Exception Policy BLL: Error: System.InvalidOperationException: bll", registro.Lineas[2]);
@@ -53,6 +55,9 @@ namespace SRO.Tests
                 Assert.Contains("interna", registro.Lineas[3]);
                 Assert.Equal("Warning: Warning: aviso", registro.Lineas[4]);
                 Assert.Equal("Information: Information: usuario1|ingreso", registro.Lineas[5]);
+                // The object goes with the original exception, which is kept as the inner one.
+                Assert.StartsWith("Exception Policy Replace: Error: System.Exception: Objeto BIZ:{\"Nombre\":\"p1\"", registro.Lineas[6]);
+                Assert.Contains("System.InvalidOperationException: con objeto", registro.Lineas[6]);
             }
         }
 
@@ -129,6 +134,7 @@ namespace SRO.Tests
             Assert.True(Enumeradores.EsEstadoOperacionFinal((int)Enumeradores.EstadoOperacion.Archivado));
             Assert.False(Enumeradores.EsEstadoOperacionFinal((int)Enumeradores.EstadoOperacion.BajoAnalisis));
             Assert.Equal("EnviadoConErrores", Enumeradores.NombreEstadoNotificacionMasiva(7));
+            Assert.Equal("Preparando", Enumeradores.NombreEstadoNotificacionMasiva(9));
             Assert.False(Enumeradores.EsEstadoSujetoObligadoNotificacionMasiva((int)Enumeradores.EstadoNotificacionMasiva.Pendiente));
             Assert.True(Enumeradores.EsEstadoSujetoObligadoNotificacionMasiva((int)Enumeradores.EstadoNotificacionMasiva.EnviadoOK));
             Assert.Equal("OFICIO", Enumeradores.NombreTipoOperacionSAIR(2));
