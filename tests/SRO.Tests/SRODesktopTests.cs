@@ -16,11 +16,16 @@ namespace SRO.Tests
 
         static SRODesktopTests()
         {
+            CargarCondiciones(Esquema);
+        }
+
+        static void CargarCondiciones(string esquema)
+        {
             // As the desktop program does: the conditions are loaded once, under the name of the
             // schema DataSet's first table, which is the name ValidarSchema looks them up by.
             var ds = new DataSet();
-            ds.ReadXmlSchema(new StringReader(Esquema));
-            HelperCondicionales.GetInstance.GetCondicionesXSchema(Esquema, ds.Tables[0].TableName);
+            ds.ReadXmlSchema(new StringReader(esquema));
+            HelperCondicionales.GetInstance.GetCondicionesXSchema(esquema, ds.Tables[0].TableName);
         }
 
         /// <summary>Validates Valida.xml with each replacement applied (pairs of old, new text).</summary>
@@ -98,6 +103,61 @@ namespace SRO.Tests
             Assert.DoesNotContain("debe ser único", Validar("<Producto>P1</Producto>", "<Producto>Elegir...</Producto>", "<Producto>P2</Producto>", "<Producto>Elegir...</Producto>"));
         }
 
+        /// <summary>Validates an XML text, written to a file, against a schema from data/.</summary>
+        static string ValidarContra(string esquema, string xml)
+        {
+            string archivo = Path.GetTempFileName();
+            File.WriteAllText(archivo, xml);
+            return HelperOperaciones.GetInstance.ValidarSchema(archivo, File.ReadAllText(Path.Combine("data", esquema)));
+        }
+
+        [Fact]
+        public void ValidarSchema_NamespacedSchemaWithANestedChoice()
+        {
+            // The file has a declaration and no namespace, as GetXML leaves it; the schema has a
+            // target namespace and a choice nested in Cliente's sequence.
+            CargarCondiciones(File.ReadAllText(Path.Combine("data", "Anidado.xsd")));
+            Func<string, string> validar = cliente => ValidarContra("Anidado.xsd",
+                "<?xml version=\"1.0\" encoding=\"utf-8\"?>\n<Operacion><Cliente><CUIT>20123456786</CUIT>" + cliente + "</Cliente></Operacion>");
+            Assert.Equal("", validar("<ConAval>true</ConAval><Aval>Ana</Aval><Monto>10</Monto>"));
+            Assert.Equal("Si completo el campo: ConAval con el valor: True, entonces debe completar el campo: Aval.",
+                validar("<ConAval>true</ConAval><Monto>10</Monto>"));
+            Assert.Equal("Elemento <Monto> posee un valor máximo al permitido (1000)" + Environment.NewLine,
+                validar("<ConAval>false</ConAval><Prenda>Auto</Prenda><Monto>1000.5</Monto>"));
+        }
+
+        [Fact]
+        public void ValidarSchema_RelatedSubjectsOfAnAction()
+        {
+            Func<string, string, string> validar = (primero, segundo) => ValidarContra("Vinculados.xsd",
+                "<Operacion><Tipo_de_acci93n><Accion>Alta de condóminos u otros sujetos</Accion>"
+                + "<IDENTIFICACI98N_DE_OTROS_SUJETOS_VINCULADOS_A_LA_ACCI98N88Alta><Naturaleza_del_v92nculo_con_elX85Xlos_clientes88Alta>" + primero
+                + "</Naturaleza_del_v92nculo_con_elX85Xlos_clientes88Alta><CUIT_CUIL_CDI_CIE88VinculadoAlta>20123456786</CUIT_CUIL_CDI_CIE88VinculadoAlta></IDENTIFICACI98N_DE_OTROS_SUJETOS_VINCULADOS_A_LA_ACCI98N88Alta>"
+                + "<IDENTIFICACI98N_DE_OTROS_SUJETOS_VINCULADOS_A_LA_ACCI98N88Alta><Naturaleza_del_v92nculo_con_elX85Xlos_clientes88Alta>" + segundo
+                + "</Naturaleza_del_v92nculo_con_elX85Xlos_clientes88Alta><CUIT_CUIL_CDI_CIE88VinculadoAlta>27123456780</CUIT_CUIL_CDI_CIE88VinculadoAlta></IDENTIFICACI98N_DE_OTROS_SUJETOS_VINCULADOS_A_LA_ACCI98N88Alta>"
+                + "</Tipo_de_acci93n></Operacion>");
+            string participante = "Participante en la constitución y organización del FCI/Fideicomiso";
+            // The participant belongs to the FCI and the fideicomiso sets; a fiduciario puts the
+            // subjects in the fideicomiso set, and the FCI set's message is not kept.
+            Assert.Equal("", validar(participante, "Fiduciario"));
+            Assert.StartsWith("En <IDENTIFICACI98N_DE_OTROS_SUJETOS_VINCULADOS_A_LA_ACCI98N88Alta> para el/los elemento/s \"Naturaleza_del_v92nculo_con_elX85Xlos_clientes88Alta\", sólo están permitidos los valores: \"Fiduciario\"",
+                validar(participante, "Tutor"));
+        }
+
+        [Fact]
+        public void ValidarMontosSegunTipoMoneda_AmountsThatAreNotNumbersAreAnError()
+        {
+            var ds = new DataSet();
+            DataTable datos = ds.Tables.Add("Datos");
+            datos.Columns.Add("Moneda");
+            datos.Columns.Add("Monto");
+            datos.Columns.Add("MontoPesos");
+            datos.Rows.Add("ARS", "", "");
+            string[] funcion = { "LuegoGuardado?ValidarMontosSegunTipoMoneda:*Moneda:(ARS)" };
+            Assert.Equal("Error en montos cargados.",
+                HelperOperaciones.GetInstance.ValidarMontosSegunTipoMoneda(funcion, new[] { "Datos", "Monto", "MontoPesos" }, null, ds));
+        }
+
         [Fact]
         public void ValorUnivocoEnTablas_NamesTheValueAndTheField()
         {
@@ -120,6 +180,32 @@ namespace SRO.Tests
                 validaciones.ValidarDOC(new Dictionary<string, object> { { "TipoDoc", "Documento Nacional de Identidad" }, { "NroDoc", "0123" } }));
             Assert.Equal("El valor del campo CodigoVN no es un nro de SEDOL válido",
                 validaciones.ValidarCodigoVN(new Dictionary<string, object> { { "TipoVN", "SEDOL" }, { "CodigoVN", "123" } }));
+        }
+
+        [Fact]
+        public void GestorValidaciones_EmptyCellsAndPlaceholdersGiveMessages()
+        {
+            var validaciones = GestorValidaciones.GetInstance;
+            Assert.Equal("", validaciones.ValidarCUITPersona(new Dictionary<string, object> { { "CUIT", "" } }, "Persona humana"));
+            Assert.Equal("Seleccionar un valor válido para el campo TipoDoc",
+                validaciones.ValidarDOC(new Dictionary<string, object> { { "TipoDoc", "Elegir..." }, { "NroDoc", "12345678" } }));
+
+            var pagos = new DataTable("Pagos");
+            pagos.Columns.Add("Monto");
+            pagos.Rows.Add("100");
+            pagos.Rows.Add("");
+            Assert.Equal("", validaciones.ValidarTotalPorSumatoria(new Dictionary<string, object> { { "Total", "100" }, { "Pagos", pagos }, { "columna", "Monto" } }));
+            var socios = new DataTable("Socios");
+            socios.Columns.Add("Porcentaje");
+            socios.Rows.Add("100");
+            socios.Rows.Add("");
+            Assert.Equal("", validaciones.ValidarPorcentaje(new Dictionary<string, object> { { "Porcentaje", socios } }));
+
+            // The subject says whether it has no CUIT: only one that has it must enter it.
+            Func<string, string> sujeto = noPoseeCUIT => validaciones.ValidarSujetosVinculadosProductos_CUIT_Documento(new Dictionary<string, object> {
+                { "Vinculo", "Cotitular" }, { "TipoPersona", "Persona física" }, { "Nacionalidad", "Argentina" }, { "PaisNac", "Argentina" }, { "CUIT", "" }, { "NoPoseeCUIT", noPoseeCUIT } });
+            Assert.Equal("", sujeto("Si"));
+            Assert.Equal("Debe ingresar un valor en CUIT.", sujeto("No"));
         }
 
         [Fact]

@@ -969,7 +969,10 @@ namespace SRODesktop.Helper
 
             foreach (DataRow row in dt.Rows)
             {
-                subTotal += decimal.Parse(row[columna].ToString());
+                // An empty or non-numeric cell counts as 0, as the informed value does.
+                decimal monto;
+                decimal.TryParse(row[columna].ToString(), out monto);
+                subTotal += monto;
             }
 
             if (valorFloat != subTotal)
@@ -1778,7 +1781,8 @@ namespace SRODesktop.Helper
                     return "Tipo de persona desconocido";
                 }
 
-                if (!aCuit.Contains(cuitVal.ToString().Substring(0, 2)))
+                // An empty CUIT passes ValidarCUIT and has no prefix to check.
+                if (cuitVal != "" && !aCuit.Contains(cuitVal.ToString().Substring(0, 2)))
                 {
                     msg = "El CUIT del campo " + cuitName + " posee un Prefijo no válido para el tipo de persona " + tipoPersona;
                 }
@@ -2235,8 +2239,8 @@ namespace SRODesktop.Helper
                 string CUIT = valor.ElementAt(4).Value.ToString().Trim();
                 string NoPoseeCUIT = valor.ElementAt(5).Value.ToString().Trim();
 
-                //si no posee el CUIT, el Tipo de Persona es jurídica o es vinculado al producto operado, debe existir el CUIT
-                if (NoPoseeCUIT.ToLower().Trim() == "si" || TipoPersona.ToLower().Trim() == "persona jurídica"
+                //si posee el CUIT ("No posee CUIT": no), el Tipo de Persona es jurídica o es vinculado al producto operado, debe existir el CUIT
+                if (NoPoseeCUIT.ToLower().Trim() == "no" || TipoPersona.ToLower().Trim() == "persona jurídica"
                     || VinculadoActuaAlNombreProp == "Vinculado al producto operado")
                 {
                     if (CUIT == "")
@@ -2389,7 +2393,13 @@ namespace SRODesktop.Helper
                 
                 if (docTipoVal != "" && docValVal != "")
                 {
-                    switch ((TipoDocumento)Enum.Parse(typeof(TipoDocumento), docTipoVal.Replace(" ", "_")))
+                    // A type left at "Elegir..." or not in the list is not a document type.
+                    TipoDocumento tipoDocumento;
+                    if (!Enum.TryParse(docTipoVal.Replace(" ", "_"), out tipoDocumento))
+                    {
+                        return "Seleccionar un valor válido para el campo " + docTipoControl;
+                    }
+                    switch (tipoDocumento)
                     {
                         case TipoDocumento.Documento_Nacional_de_Identidad:
                         case TipoDocumento.Libreta_de_Enrolamiento:
@@ -2581,7 +2591,10 @@ namespace SRODesktop.Helper
                 }
                 foreach (DataRow dr in grilla.Rows)
                 {
-                    sumatoria += decimal.Parse(dr[campoName].ToString());
+                    // An empty cell counts as 0, so the total falls short of 100.
+                    decimal porcentaje;
+                    decimal.TryParse(dr[campoName].ToString(), out porcentaje);
+                    sumatoria += porcentaje;
                 }
 
                 if (sumatoria == 100)

@@ -104,8 +104,8 @@ namespace SRODesktop.Helper
         }
 
         /// <summary>
-        /// Walks the elements depth first. Particle items are taken to be elements, and the
-        /// particle itself a sequence, choice or all.
+        /// Walks the elements depth first, through the sequences, choices and alls of each
+        /// particle.
         /// </summary>
         private void CargarElementoXML(XmlSchemaObject element)
         {
@@ -118,9 +118,10 @@ namespace SRODesktop.Helper
                 // A simple-typed element has no children, so the recursion stops there.
                 if (complex != null)
                 {
-                    if (complex.Particle != null)
+                    // The content type particle also holds what an extension takes from its base.
+                    if (complex.ContentTypeParticle is XmlSchemaGroupBase)
                     {
-                        foreach (XmlSchemaObject child in (complex.Particle as XmlSchemaGroupBase).Items)
+                        foreach (XmlSchemaObject child in ElementosDe(complex.ContentTypeParticle))
                         {
                             this.CargarElementoXML(child);
                         }
@@ -131,6 +132,20 @@ namespace SRODesktop.Helper
             {
                 throw;
             }
+        }
+
+        /// <summary>
+        /// The elements of a particle, including those of the sequences, choices and alls nested
+        /// in it; a wildcard holds none.
+        /// </summary>
+        internal static IEnumerable<XmlSchemaElement> ElementosDe(XmlSchemaParticle particula)
+        {
+            XmlSchemaGroupBase grupo = particula as XmlSchemaGroupBase;
+            if (grupo != null)
+            {
+                return grupo.Items.Cast<XmlSchemaParticle>().SelectMany(ElementosDe);
+            }
+            return particula is XmlSchemaElement ? new[] { (XmlSchemaElement)particula } : new XmlSchemaElement[0];
         }
 
         /// <summary>
@@ -352,11 +367,11 @@ namespace SRODesktop.Helper
                                                     {
                                                         tablaEncontrada = true;
                                                         // Counts the child rows that share the parent's key,
-                                                        // using only the first parent column. The child
-                                                        // column is read as int and the parent value is
+                                                        // using only the first key column of the relation. The
+                                                        // child column is read as int and the parent value is
                                                         // parsed from its string.
                                                         int count = data.ChildTable.AsEnumerable().Where(
-                                                            tablaObligatoria => tablaObligatoria.Field<int>(data.ParentColumns[0].ColumnName)
+                                                            tablaObligatoria => tablaObligatoria.Field<int>(data.ChildColumns[0].ColumnName)
                                                                 == int.Parse(drow[data.ParentColumns[0].ColumnName].ToString())                                                            
                                                             ).Count();
 

@@ -104,12 +104,13 @@ namespace SRODesktop.Helper
                 // Schema validation happens while loading, so nothing below runs for a document
                 // that fails it.
                 doc.Load(readxml);
-                string xmlDoc = doc.OuterXml;
+                string xmlDoc = doc.DocumentElement.OuterXml;
 
                 ds.ReadXmlSchema(new StringReader(xmlschema));
 
                 // ReadXml maps elements into the schema's tables only when they carry its target
-                // namespace, so the root tag gets that namespace added. "<Operacion>" becomes
+                // namespace, so the root tag, taken without the declaration and comments before
+                // it, gets that namespace added. "<Operacion>" becomes
                 // "<Operacion xmlns="ns">", and "<Operacion a="1">" becomes "<Operacion xmlns="ns"
                 // a="1">".
                 if (xmlDoc.StartsWith("<Operacion>"))
@@ -218,11 +219,11 @@ namespace SRODesktop.Helper
                 XmlSchemaComplexType ieType = (element as XmlSchemaElement).ElementSchemaType as XmlSchemaComplexType;
                 if (ieType != null)
                 {
-                    if (ieType.Particle != null)
+                    if (ieType.ContentTypeParticle is XmlSchemaGroupBase)
                     {
-                        // The particle must be a sequence, choice or all; any other particle makes
-                        // the cast yield null and the loop throw.
-                        foreach (XmlSchemaObject se in (ieType.Particle as XmlSchemaGroupBase).Items)
+                        // The content type particle also holds what an extension takes from its
+                        // base, and nested sequences, choices and alls are walked through.
+                        foreach (XmlSchemaObject se in HelperCondicionales.ElementosDe(ieType.ContentTypeParticle))
                         {
                             VerificarCutomProperties(se, funcion);
                         }
@@ -401,7 +402,7 @@ namespace SRODesktop.Helper
                             funciones.Add(((XmlSchemaElement)element).Name, elemento);
                         }
                     }
-                    if (ieType.Particle != null)
+                    if (ieType.ContentTypeParticle is XmlSchemaGroupBase)
                     {
                         //Guardo el nombre de la Grilla MINMAX
                         if (((XmlSchemaElement)element).MaxOccurs > 1)
@@ -412,7 +413,7 @@ namespace SRODesktop.Helper
                             MinMax.Add(((XmlSchemaElement)element).Name, ((XmlSchemaElement)element).MinOccurs + "|" + ((XmlSchemaElement)element).MaxOccurs);
                         }
 
-                        foreach (XmlSchemaObject se in (ieType.Particle as XmlSchemaGroupBase).Items)
+                        foreach (XmlSchemaObject se in HelperCondicionales.ElementosDe(ieType.ContentTypeParticle))
                         {
                             CargarElementoXML(se, IDPanel, "");
                         }
@@ -474,10 +475,10 @@ namespace SRODesktop.Helper
                 string valorAValidar = string.Empty;
                 foreach (int s in columnasIndex)
                 {
-                    // The key is the lowercased, trimmed values joined with no separator. "USD "
-                    // and "100" give "usd100", so a later row with "usd" and "100" is its
-                    // duplicate.
-                    valorAValidar += dr[s].ToString().ToLower().ToString().Trim();
+                    // The key is the lowercased, trimmed values joined with '|' from the first
+                    // non-empty one on. "USD " and "100" give "usd|100", so a later row with "usd"
+                    // and "100" is its duplicate, and one with "usd1" and "00" is not.
+                    valorAValidar += (valorAValidar.Length > 0 ? "|" : "") + dr[s].ToString().ToLower().ToString().Trim();
                 }
 
                 // Rows whose key is empty are left out, so rows with all listed fields empty never
@@ -1065,10 +1066,10 @@ namespace SRODesktop.Helper
             string valorf2 = Tabla_Datos_Donde_Se_Verifica.Rows[0][elementoAComparar2].ToString();
 
             long valorf1Numero = -1;
-            long.TryParse(valorf1, out valorf1Numero);
+            if (!long.TryParse(valorf1, out valorf1Numero)) valorf1Numero = -1;
 
             long valorf2Numero = -1;
-            long.TryParse(valorf2, out valorf2Numero);
+            if (!long.TryParse(valorf2, out valorf2Numero)) valorf2Numero = -1;
 
             if (valorf1Numero == -1 || valorf2Numero == -1)
             {
@@ -2086,13 +2087,14 @@ namespace SRODesktop.Helper
 
                 // The participant value belongs to both the FCI set and the fideicomiso set. The
                 // FCI set is tried first, and if it yields a message the fideicomiso set is
-                // checked as well.
+                // checked instead.
                 if (permitidosFCI.Contains(valor) && permitidosFideico.Contains(valor))
                 {
                     valores = permitidosFCI;
                     msj += ValidarValoresPermitidos(dtVinculados, colNameSujetoVinculado, valores);
                     if (!string.IsNullOrEmpty(msj))
                     {
+                        msj = string.Empty;
                         valores = permitidosFideico;
                     }
                 }
