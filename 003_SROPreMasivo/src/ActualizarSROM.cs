@@ -47,6 +47,7 @@ namespace SROPreMasivo
                 this.OpenConnection();
 
                 string versionSROMasivo = ServiceClient.GetSROMVersion();
+                ServiceClient.Close();
                 
                 if (versionSROMasivo != "")
                 {
@@ -86,7 +87,7 @@ namespace SROPreMasivo
                 XmlNode root = doc.SelectSingleNode("configuration/appSettings");
                 string proxyType = "";string proxyName = "";int proxyPort = 0; string proxyUser = ""; string proxyPass = ""; 
 
-                foreach (XmlNode node in root)
+                foreach (XmlNode node in root.SelectNodes("add"))
                 {
                     if (node.Attributes["key"].Value == "Proxy")
                         proxyType = node.Attributes["value"].Value;
@@ -155,6 +156,7 @@ namespace SROPreMasivo
                 LimpiarCarpetaTemp();
                 this.OpenConnection();
                 ArchivoTransferidos = ServiceClient.UpdateSROM();
+                ServiceClient.Close();
                 this.Invoke(gifDelegate, new object[] { false, "Instalando Actualización..." });
                 System.Threading.Thread.Sleep(5000);
                 foreach (SROMasivo.SROService.ResponseEnviarArchivos archivo in ArchivoTransferidos)
@@ -251,11 +253,11 @@ namespace SROPreMasivo
                 FileInfo fi = new FileInfo(rutaTemp);
                 if (!fi.Directory.Exists)
                     fi.Directory.Create();
-                FileStream fileStream = new FileStream(rutaTemp, FileMode.Create);
-                ms.WriteTo(fileStream);
-                ms.Close();
-                fileStream.Close();
-                fileStream.Dispose();
+                using (FileStream fileStream = new FileStream(rutaTemp, FileMode.Create))
+                {
+                    ms.WriteTo(fileStream);
+                    ms.Close();
+                }
             }
             catch
             {

@@ -44,6 +44,9 @@ namespace SRO.Tests
         {
             string carpeta = Carpeta("update");
             byte[] instalado = File.ReadAllBytes(Path.Combine(carpeta, "SROMasivo.exe"));
+            // A comment among SROMasivo's settings is passed over when the proxy data is read.
+            string config = Path.Combine(carpeta, "SROMasivo.exe.config");
+            File.WriteAllText(config, File.ReadAllText(config).Replace("<appSettings>", "<appSettings><!-- proxy -->"));
             using (Process p = Iniciar(carpeta))
                 Assert.True(p.WaitForExit(60000));
             Assert.Equal("2.0.0 LAUNCH_KEY_PLACEHOLDER" + Environment.NewLine, Log(carpeta));
