@@ -8,7 +8,7 @@ dotnet build SRO.slnx -v q -nologo
 app=run/app
 [ -f $app/SROMasivo.exe ] || dotnet build stubs/SROMasivo -v q -nologo -p:Version=1.0.0 -o $app
 dotnet build stubs/SROMasivo -v q -nologo -p:Version=2.0.0 -o run/update
-cp 003_SROPreMasivo/bin/Debug/net48/*.dll 003_SROPreMasivo/bin/Debug/net48/SROPreMasivo.exe* $app/
+cp SROPreMasivo/bin/Debug/net48/*.dll SROPreMasivo/bin/Debug/net48/SROPreMasivo.exe* $app/
 mkdir -p $app/UpdateTemp $app/UpdateBack
 mono stubs/StubServer/bin/Debug/net48/StubServer.exe 8701 stubs/StubServer/data run/update > run/stubserver.log 2>&1 &
 stub=$!

@@ -19,7 +19,7 @@ namespace SRO.Tests
         static string Carpeta(string sroMasivo)
         {
             string carpeta = Path.Combine(Entorno.Run, "app-" + Guid.NewGuid().ToString("N"));
-            foreach (string origen in new[] { Path.Combine(Raiz, "003_SROPreMasivo", "bin", "Debug", "net48"), Path.Combine(Entorno.Run, sroMasivo) })
+            foreach (string origen in new[] { Path.Combine(Raiz, "SROPreMasivo", "bin", "Debug", "net48"), Path.Combine(Entorno.Run, sroMasivo) })
                 foreach (string archivo in Directory.GetFiles(origen))
                     File.Copy(archivo, Path.Combine(Directory.CreateDirectory(carpeta).FullName, Path.GetFileName(archivo)), true);
             Directory.CreateDirectory(Path.Combine(carpeta, "UpdateTemp"));
