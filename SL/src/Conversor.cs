@@ -50,7 +50,7 @@ namespace SL
                     if (!double.TryParse(CUIT, out K))
                         return "ERROR: CUIT inválido";
 
-                    if (CUIT.ToString().Length != 11)
+                    if (CUIT.Length != 11)
                         return "ERROR: CUIT inválido";
 
                     List<string> _vs = System.Configuration.ConfigurationManager.AppSettings["ValidarCUITScomienzanCon"].Split(',').ToList<string>();

@@ -4,16 +4,16 @@ using System.Collections.Generic;
 namespace SL
 {
     /// <summary>
-    /// Nodo here is the type parameter, so this works for any class, not only SL.Nodo. Nullable
-    /// value-type properties make setting DataType throw NotSupportedException.
+    /// Works for any class T, not only SL.Nodo. Nullable value-type properties make setting
+    /// DataType throw NotSupportedException.
     /// </summary>
-    public static class Converter<Nodo>
+    public static class Converter<T>
     {
-        public static System.Data.DataTable Convert(List<Nodo> items)
+        public static System.Data.DataTable Convert(List<T> items)
         {
 
             DataTable dt = new DataTable();
-            System.Type ourType = typeof(Nodo);
+            System.Type ourType = typeof(T);
 
             foreach (var item in ourType.GetProperties())
             {
@@ -22,7 +22,7 @@ namespace SL
                 dt.Columns.Add(prop);
             }
 
-            foreach (Nodo node in items)
+            foreach (T node in items)
             {
                 int i = 0;
                 object[] arr = new object[dt.Columns.Count];

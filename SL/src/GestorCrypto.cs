@@ -39,12 +39,9 @@ namespace SL
         {
             string inputTextNormalizado = normalizarParametro(inputText);
 
-            string txtNoDesencodificada;
-            txtNoDesencodificada = decodeBase64URL(inputTextNormalizado);
+            string txtNoDesencodificada = decodeBase64URL(inputTextNormalizado);
 
-            string txtDesencodificada;
-            txtDesencodificada = DesencriptarDecodificar(txtNoDesencodificada);
-            return txtDesencodificada;
+            return DesencriptarDecodificar(txtNoDesencodificada);
         }
 
         public static string EncriptarCodificar(string inputText)
@@ -75,7 +72,6 @@ namespace SL
         {
 
             byte[] inputByteArray = Convert.FromBase64String(inputText);
-            byte[] outputByteArray = new byte[inputByteArray.Length];
             string outputStr = string.Empty;
 
             RijndaelManaged myRijndael = new RijndaelManaged();

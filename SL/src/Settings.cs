@@ -19,8 +19,7 @@ namespace SL
         {
             try
             {
-                string ret = ConfigurationManager.AppSettings[setting];
-                return ret;
+                return ConfigurationManager.AppSettings[setting];
             }
             catch (Exception ex)
             {
