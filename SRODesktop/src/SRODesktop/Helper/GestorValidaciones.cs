@@ -40,7 +40,7 @@ namespace SRODesktop.Helper
             if (param.Count == 2 || param.Count == 3)
             {
                 string value = param.ElementAt(0).Value.ToString();
-                string label = param.ElementAt(0).Key.ToString();
+                string label = param.ElementAt(0).Key;
                 string titular = param.ElementAt(1).Value.ToString();
                 bool validar = true;
                 if (param.Count > 2)
@@ -82,7 +82,7 @@ namespace SRODesktop.Helper
             for (int i = 2; i < param.Count; i++)
             {
                 string value = param.ElementAt(i).Value.ToString();
-                string label = param.ElementAt(i).Key.ToString();
+                string label = param.ElementAt(i).Key;
                 if (IsEmptyValue(value))
                 {
                     msg += string.Format("El campo <{0}> es requerido.{1}", FormatearLabel(label),"\\n");
@@ -111,7 +111,7 @@ namespace SRODesktop.Helper
             for (int i = 2; i < param.Count; i++)
             {
                 string value = param.ElementAt(i).Value.ToString();
-                string label = param.ElementAt(i).Key.ToString();
+                string label = param.ElementAt(i).Key;
                 if (IsEmptyValue(value))
                 {
                     msg += string.Format("El campo <{0}> es requerido.{1}", FormatearLabel(label), "\\n");
@@ -132,7 +132,7 @@ namespace SRODesktop.Helper
             for (int i = param.Count - 1; i > 1; i--)
             {
                 string value = param.ElementAt(i).Value.ToString();
-                string label = param.ElementAt(i).Key.ToString();
+                string label = param.ElementAt(i).Key;
                 KeyValuePair<string, object> keyAnterior = param.ElementAt(i - 1);
 
                 if (!IsEmptyValue(value) && IsEmptyValue(keyAnterior.Value.ToString()))
@@ -360,9 +360,9 @@ namespace SRODesktop.Helper
             
             var dtInvolucrados = param.ElementAt(2).Value as DataTable;
 
-            int valorKeyCampoACehckear = 0;
-            int.TryParse(keyCampoACheckear.Value.ToString(), out valorKeyCampoACehckear);
-            if (valorKeyCampoACehckear.Equals(0) && !IsValorDesconocido(valorCampoManual))
+            int valorKeyCampoACheckear = 0;
+            int.TryParse(keyCampoACheckear.Value.ToString(), out valorKeyCampoACheckear);
+            if (valorKeyCampoACheckear.Equals(0) && !IsValorDesconocido(valorCampoManual))
             {
                 return string.Format("No se puede informar <{0}> con valor [{1}] cuando se informa <{2}> igual a [{3}]. ",
                     FormatearLabel(keyCampoACheckear.Key), keyCampoACheckear.Value,
@@ -372,14 +372,14 @@ namespace SRODesktop.Helper
 
             //Comparar con la cantidad de filas de la tabla de Involucrados
             string colTipoPersona = "Rol_en_el_contrato";
-            string valTipoPerfonaAsegurado = "Asegurado";
-            IEnumerable<DataRow> rows = getRowsByCondition(dtInvolucrados, colTipoPersona, valTipoPerfonaAsegurado);
+            string valTipoPersonaAsegurado = "Asegurado";
+            IEnumerable<DataRow> rows = getRowsByCondition(dtInvolucrados, colTipoPersona, valTipoPersonaAsegurado);
             int totalAsegurados = rows.Count();
             if (valorCampoManual.Equals("si")) { totalAsegurados++; }
-            if (!valorKeyCampoACehckear.Equals(totalAsegurados))
+            if (!valorKeyCampoACheckear.Equals(totalAsegurados))
             {
                 msg += string.Format("El valor informado en <{0}> ({1}) no se corresponde con la cantidad de personas informadas en <{2}> como [{3}]. ",
-                    FormatearLabel(param.ElementAt(0).Key), param.ElementAt(0).Value.ToString(), FormatearLabel(dtInvolucrados.TableName), valTipoPerfonaAsegurado);
+                    FormatearLabel(param.ElementAt(0).Key), param.ElementAt(0).Value.ToString(), FormatearLabel(dtInvolucrados.TableName), valTipoPersonaAsegurado);
             }
             return msg;
         }
@@ -397,15 +397,15 @@ namespace SRODesktop.Helper
             var dtInvolucrados = param.ElementAt(1).Value as DataTable;
             var dtCaucion      = param.ElementAt(2).Value as DataTable;
 
-            int valorKeyCampoACehckear = 0;
-            int.TryParse(valorCampoManual, out valorKeyCampoACehckear);
+            int valorKeyCampoACheckear = 0;
+            int.TryParse(valorCampoManual, out valorKeyCampoACheckear);
             
 
             //Comparar con la cantidad de filas de la tabla de Involucrados
             string colTipoPersona = "El_sujeto_fue_designado_beneficiario_en_la_p93liza";
-            string valTipoPerfonaAsegurado = "si";
-            IEnumerable<DataRow> rows = getRowsByCondition(dtCaucion, colTipoPersona, valTipoPerfonaAsegurado);
-            if (!valorKeyCampoACehckear.Equals(dtInvolucrados.Rows.Count + rows.Count()))
+            string valTipoPersonaAsegurado = "si";
+            IEnumerable<DataRow> rows = getRowsByCondition(dtCaucion, colTipoPersona, valTipoPersonaAsegurado);
+            if (!valorKeyCampoACheckear.Equals(dtInvolucrados.Rows.Count + rows.Count()))
             {
                 msg += string.Format("El valor informado en <{0}> ({1}) no se corresponde con la cantidad de personas informadas como beneficiarios. ",
                     FormatearLabel(param.ElementAt(0).Key), param.ElementAt(0).Value.ToString());
@@ -571,7 +571,7 @@ namespace SRODesktop.Helper
                 string colTipoBien = parameters[2];
                 tipoBien = dtBien.Rows[0][colTipoBien].ToString();
             }
-            int multiploSmvm = GetMultipoSMVMSegunBien(tipoBien);
+            int multiploSmvm = GetMultiploSMVMSegunBien(tipoBien);
 
             string valCampoValidacion = dtBien.Rows[0][colCampoValidacion].ToString();
 
@@ -625,7 +625,7 @@ namespace SRODesktop.Helper
             if (param.Count == 2 || param.Count == 3)
             {
                 string value = param.ElementAt(0).Value.ToString();
-                string label = param.ElementAt(0).Key.ToString();
+                string label = param.ElementAt(0).Key;
                 string tipoPersona = param.ElementAt(1).Value.ToString();
                 bool validar = true;
                 if (param.Count == 3) //Tomador
@@ -691,7 +691,7 @@ namespace SRODesktop.Helper
             return msg;
         }
 
-        private int GetMultipoSMVMSegunBien(string tipoBien)
+        private int GetMultiploSMVMSegunBien(string tipoBien)
         {
             int multiploSmvm = 0;
             switch (tipoBien.ToLower())
@@ -963,8 +963,8 @@ namespace SRODesktop.Helper
             DataTable dt = param.ElementAt(1).Value as DataTable;
             string columna = param.ElementAt(2).Value.ToString();
 
-            decimal valorFloat = new decimal(0);
-            decimal.TryParse(valor, out valorFloat);
+            decimal valorDecimal = new decimal(0);
+            decimal.TryParse(valor, out valorDecimal);
             decimal subTotal = new decimal(0);
 
             foreach (DataRow row in dt.Rows)
@@ -975,7 +975,7 @@ namespace SRODesktop.Helper
                 subTotal += monto;
             }
 
-            if (valorFloat != subTotal)
+            if (valorDecimal != subTotal)
             {
                 msg = string.Format("El valor informado en <{0}>({1}) difiere de la sumatoria de <{2}> en <{3}>",
                     FormatearLabel(param.ElementAt(0).Key), param.ElementAt(0).Value, FormatearLabel(columna), FormatearLabel(dt.TableName));
@@ -1215,22 +1215,22 @@ namespace SRODesktop.Helper
             var dtInvolucrados = param.ElementAt(1).Value as DataTable;
 
 
-            int valorKeyCampoACehckear = 0;
-            int.TryParse(valorCampoManual, out valorKeyCampoACehckear);
+            int valorKeyCampoACheckear = 0;
+            int.TryParse(valorCampoManual, out valorKeyCampoACheckear);
 
 
             //Comparar con la cantidad de filas de la tabla de Involucrados
             string colTipoPersonaInvol = "Rol_en_el_contratoX85Xrescate";
-            string valTipoPerfonaInvolucradoAsegurado = "Beneficiario";
-            int countBeneficiariosInvolucrados = getRowsByCondition(dtInvolucrados, colTipoPersonaInvol, valTipoPerfonaInvolucradoAsegurado).Count();
+            string valTipoPersonaInvolucradoAsegurado = "Beneficiario";
+            int countBeneficiariosInvolucrados = getRowsByCondition(dtInvolucrados, colTipoPersonaInvol, valTipoPersonaInvolucradoAsegurado).Count();
 
             //Sumar los sujetos designados como beneficiarios en la póliza
             string colTipoPersonaCaucion = "El_sujeto_fue_designado_como_beneficiario_en_la_p93liza";
-            string valTipoPerfonaCaucionAsegurado = "si";
+            string valTipoPersonaCaucionAsegurado = "si";
 
-            int countBeneficiariosCaucion = getRowsByCondition(dtInvolucrados, colTipoPersonaCaucion, valTipoPerfonaCaucionAsegurado).Count();
+            int countBeneficiariosCaucion = getRowsByCondition(dtInvolucrados, colTipoPersonaCaucion, valTipoPersonaCaucionAsegurado).Count();
 
-            if (!valorKeyCampoACehckear.Equals(countBeneficiariosInvolucrados + countBeneficiariosCaucion))
+            if (!valorKeyCampoACheckear.Equals(countBeneficiariosInvolucrados + countBeneficiariosCaucion))
             {
                 msg += string.Format("El valor informado en <{0}> ({1}) no se corresponde con la cantidad de personas informadas como beneficiarios. ",
                     FormatearLabel(param.ElementAt(0).Key), param.ElementAt(0).Value.ToString());
@@ -1929,7 +1929,7 @@ namespace SRODesktop.Helper
         {
             try
             {
-                string campoControl = tabla.ElementAt(0).Key.ToString();
+                string campoControl = tabla.ElementAt(0).Key;
                 string valCondicion = tabla.ElementAt(0).Value.ToString();
                 if (valCondicion == "Elegir...")
                 {
@@ -1983,7 +1983,7 @@ namespace SRODesktop.Helper
         {
             try
             {
-                string campoControl = tabla.ElementAt(0).Key.ToString();
+                string campoControl = tabla.ElementAt(0).Key;
                 string valCondicion = tabla.ElementAt(0).Value.ToString();
                 if (valCondicion == "Elegir...")
                 {
@@ -2041,7 +2041,7 @@ namespace SRODesktop.Helper
         {
             try
             {
-                string campoControl = tabla.ElementAt(0).Key.ToString();
+                string campoControl = tabla.ElementAt(0).Key;
                 string valCondicion = tabla.ElementAt(0).Value.ToString();
                 if (valCondicion == "Elegir...")
                 {
@@ -2123,7 +2123,7 @@ namespace SRODesktop.Helper
             {
                 if (tabla.Count == 3)
                 {
-                    string campoControl = tabla.ElementAt(0).Key.ToString();
+                    string campoControl = tabla.ElementAt(0).Key;
                     DataTable tablaInfo = tabla.ElementAt(1).Value as DataTable;
                     DataTable tablaTocheck = tabla.ElementAt(2).Value as DataTable;
 
@@ -2139,7 +2139,7 @@ namespace SRODesktop.Helper
 
                         foreach (DataRow drTbl in tablaInfo.Rows)
                         {
-                            if (drTbl[campoControl].ToString() == valorBuscado.ToString())
+                            if (drTbl[campoControl].ToString() == valorBuscado)
                             {
                                 existente = true;
                             }
@@ -2166,7 +2166,7 @@ namespace SRODesktop.Helper
             {
                 if (tabla.Count == 2)
                 {
-                    string campoControl = tabla.ElementAt(0).Key.ToString();
+                    string campoControl = tabla.ElementAt(0).Key;
                     int valCondicion = 0;
                     int.TryParse(tabla.ElementAt(0).Value.ToString(), out valCondicion);
                     DataTable grilla = tabla.ElementAt(1).Value as DataTable;
@@ -2182,7 +2182,7 @@ namespace SRODesktop.Helper
                 }
                 else if (tabla.Count == 1)
                 {
-                    string campoControl = tabla.ElementAt(0).Key.ToString();
+                    string campoControl = tabla.ElementAt(0).Key;
                     return "La condición " + campoControl + " afirmativamente implica que debe agregar registros para informar.";
                 }
                 else
@@ -2332,7 +2332,7 @@ namespace SRODesktop.Helper
                 DataTable dtCard;
 
                 valCSP = DelPrec.ElementAt(0).Value.ToString();
-                string keyVal = DelPrec.ElementAt(0).Key.ToString();
+                string keyVal = DelPrec.ElementAt(0).Key;
 
                 dtCard = DelPrec.ElementAt(1).Value as DataTable;
 
@@ -2358,7 +2358,7 @@ namespace SRODesktop.Helper
                 DataTable DtDeb, DtCred;
 
                 valorProd = ProdDebCred.ElementAt(0).Value.ToString();
-                string campoProd = ProdDebCred.ElementAt(0).Key.ToString();
+                string campoProd = ProdDebCred.ElementAt(0).Key;
 
                 DtDeb = ProdDebCred.ElementAt(1).Value as DataTable;
                 DtCred = ProdDebCred.ElementAt(2).Value as DataTable;
@@ -2621,7 +2621,7 @@ namespace SRODesktop.Helper
                 string controlName, controlValue;
 
                 KeyValuePair<string, object> kVPaircontrol = valor.ElementAt(0);
-                controlName = kVPaircontrol.Key.ToString().Trim();
+                controlName = kVPaircontrol.Key.Trim();
                 controlValue = valor.ElementAt(0).Value.ToString().Trim();
                 if (ValidarExpresionRegular(controlValue, expReg))
                 {
@@ -2639,7 +2639,7 @@ namespace SRODesktop.Helper
                 string controlName, controlValue;
 
                 KeyValuePair<string, object> kVPaircontrol = valor.ElementAt(0);
-                controlName = kVPaircontrol.Key.ToString().Trim();
+                controlName = kVPaircontrol.Key.Trim();
                 controlValue = valor.ElementAt(0).Value.ToString().Trim();
                 if (ValidarExpresionRegular(controlValue, expReg))
                 {
@@ -2930,14 +2930,14 @@ namespace SRODesktop.Helper
                 {
                     if (campo2.ToLower() != ("Operador/Cliente".ToLower()))
                     {
-                        msg += "Al seleccionar la opción SI en el campo [" + FormatearLabel(valor.ElementAt(0).Key.ToString()) + "] el único valor posible en el campo [" + FormatearLabel(valor.ElementAt(1).Key.ToString()) + "] es [Operador/Cliente]. ";
+                        msg += "Al seleccionar la opción SI en el campo [" + FormatearLabel(valor.ElementAt(0).Key) + "] el único valor posible en el campo [" + FormatearLabel(valor.ElementAt(1).Key) + "] es [Operador/Cliente]. ";
                     }
                 }
                 else
                 {
                     if (campo2.ToLower() == ("Operador/Cliente".ToLower()))
                     {
-                        msg += "Al seleccionar la opción NO en el campo [" + FormatearLabel(valor.ElementAt(0).Key.ToString()) + "] los únicos valores posibles en el campo [" + FormatearLabel(valor.ElementAt(1).Key.ToString()) + "] son [Operador] o [Cliente]. ";
+                        msg += "Al seleccionar la opción NO en el campo [" + FormatearLabel(valor.ElementAt(0).Key) + "] los únicos valores posibles en el campo [" + FormatearLabel(valor.ElementAt(1).Key) + "] son [Operador] o [Cliente]. ";
                     }
                 }
 
@@ -2945,7 +2945,7 @@ namespace SRODesktop.Helper
                 {
                     if (campo2.ToLower().Contains("operador"))
                     {
-                        msg += "Al seleccionar la opción [" + campo3 + "] en el campo [" + FormatearLabel(valor.ElementAt(2).Key.ToString()) + "] no puede ingresar el valor [" + campo2 + "] en el campo [" + FormatearLabel(valor.ElementAt(1).Key.ToString()) + "]. ";
+                        msg += "Al seleccionar la opción [" + campo3 + "] en el campo [" + FormatearLabel(valor.ElementAt(2).Key) + "] no puede ingresar el valor [" + campo2 + "] en el campo [" + FormatearLabel(valor.ElementAt(1).Key) + "]. ";
                     }
                 }
 
@@ -2953,7 +2953,7 @@ namespace SRODesktop.Helper
                 {
                     if (campo4 == "")
                     {
-                        msg += "El campo " + FormatearLabel(valor.ElementAt(3).Key.ToString()) + " es obligatorio. ";
+                        msg += "El campo " + FormatearLabel(valor.ElementAt(3).Key) + " es obligatorio. ";
                     }
                 }
             }
@@ -3120,7 +3120,7 @@ namespace SRODesktop.Helper
             if (param.Count == 2 || param.Count == 3)
             {
                 string value = param.ElementAt(0).Value.ToString();
-                string label = param.ElementAt(0).Key.ToString();
+                string label = param.ElementAt(0).Key;
                 string tipoCliente = param.ElementAt(1).Value.ToString();
                 if (tipoCliente.ToLower().Contains("física extranjera")
                     || tipoCliente.ToLower().Contains("humana extranjera"))
@@ -3158,7 +3158,7 @@ namespace SRODesktop.Helper
             if (param.Count == 2 || param.Count == 3)
             {
                 string value = param.ElementAt(0).Value.ToString();
-                string label = param.ElementAt(0).Key.ToString();
+                string label = param.ElementAt(0).Key;
                 string tipoCliente = param.ElementAt(1).Value.ToString();
                 if (tipoCliente.ToLower().Contains("extranjera"))
                 {
@@ -3271,7 +3271,7 @@ namespace SRODesktop.Helper
             if (param.Count == 2 || param.Count == 3)
             {
                 string value = param.ElementAt(0).Value.ToString();
-                string label = param.ElementAt(0).Key.ToString();
+                string label = param.ElementAt(0).Key;
                 string tipoCliente = param.ElementAt(1).Value.ToString();
                 bool validar = true;
                 if (param.Count > 2)
@@ -3309,7 +3309,7 @@ namespace SRODesktop.Helper
             }
             var valor = param.ElementAt(0);
             string value = valor.Value.ToString();
-            string label = param.ElementAt(0).Key.ToString();
+            string label = param.ElementAt(0).Key;
             //transforma el valor separado por comas a punto para la validación.
             value = value.Replace(",", CultureInfo.InvariantCulture.NumberFormat.NumberDecimalSeparator);
             decimal valorFinal = new decimal(0);
@@ -3495,7 +3495,7 @@ namespace SRODesktop.Helper
             {
                 return msg;
             }
-            string label = param.ElementAt(0).Key.ToString();
+            string label = param.ElementAt(0).Key;
             DataTable grilla = param.ElementAt(1).Value as DataTable;
             if (grilla.Rows.Count == 0)
             {
@@ -3530,7 +3530,7 @@ namespace SRODesktop.Helper
                 string controlName, controlValue;
 
                 KeyValuePair<string, object> kVPaircontrol = valor.ElementAt(0);
-                controlName = kVPaircontrol.Key.ToString().Trim();
+                controlName = kVPaircontrol.Key.Trim();
                 controlValue = valor.ElementAt(0).Value.ToString().Trim();
 
                 if (string.IsNullOrEmpty(controlValue))

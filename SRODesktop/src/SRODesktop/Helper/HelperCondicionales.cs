@@ -226,10 +226,10 @@ namespace SRODesktop.Helper
             rowCondicionales["GrupoCondicional"] = elem.Name;
             dsCondicionesXSchemas.Tables["schemasGrupos"].Rows.Add(rowCondicionales);
 
-            Type ValueType = System.Type.GetType(elem.ElementSchemaType.Datatype.ValueType.FullName);
+            Type tipoValor = elem.ElementSchemaType.Datatype.ValueType;
             // A boolean driver triggers only on "True", which is what ToString gives for a bool
             // cell at check time. False gets no row, so it falls into the no-condition case.
-            if (ValueType == typeof(bool))
+            if (tipoValor == typeof(bool))
             {
                 DataRow rowValor = dsCondicionesXSchemas.Tables["schemasGruposCondicionales"].NewRow();
                 rowValor["Esquema"] = this.NombreSchema;

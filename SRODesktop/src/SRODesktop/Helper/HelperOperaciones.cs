@@ -136,10 +136,7 @@ namespace SRODesktop.Helper
                 // This must come before AplicarFunciones, which reads the rule tables it fills.
                 GetFunciones(xmlschema);
 
-                string aplicarFunciones = "";
-                aplicarFunciones = AplicarFunciones(ds);
-
-                return aplicarFunciones;
+                return AplicarFunciones(ds);
             }
             catch (Exception ex)
             {
@@ -204,7 +201,7 @@ namespace SRODesktop.Helper
         /// <history>
         /// 2009-10-05  Creación
         /// </history>
-        private void VerificarCutomProperties(XmlSchemaObject element, IList<string> funcion)
+        private void VerificarCustomProperties(XmlSchemaObject element, IList<string> funcion)
         {
             // Walks the element and all its descendants, appending every valorMinimo, valorMaximo
             // and ValidationExpression found to the list of the complex element that declared
@@ -213,7 +210,7 @@ namespace SRODesktop.Helper
             try
             {
                 //Levanto los customs properties
-                ChequearCsutomProperties(element as XmlSchemaElement, funcion);
+                ChequearCustomProperties(element as XmlSchemaElement, funcion);
 
                 //De aqui en mas checkeo los hijos
                 XmlSchemaComplexType ieType = (element as XmlSchemaElement).ElementSchemaType as XmlSchemaComplexType;
@@ -225,7 +222,7 @@ namespace SRODesktop.Helper
                         // base, and nested sequences, choices and alls are walked through.
                         foreach (XmlSchemaObject se in HelperCondicionales.ElementosDe(ieType.ContentTypeParticle))
                         {
-                            VerificarCutomProperties(se, funcion);
+                            VerificarCustomProperties(se, funcion);
                         }
 
                     }
@@ -237,7 +234,7 @@ namespace SRODesktop.Helper
             }
         }
 
-        private void ChequearCsutomProperties(XmlSchemaElement elem, IList<string> funcion)
+        private void ChequearCustomProperties(XmlSchemaElement elem, IList<string> funcion)
         {
             //Verifico properties de validacion en la definicion del elemento
             if (elem.Annotation != null)
@@ -395,7 +392,7 @@ namespace SRODesktop.Helper
                         }
                         if (elemento.Count > 0)
                         {
-                            VerificarCutomProperties(element, elemento);
+                            VerificarCustomProperties(element, elemento);
 
                             // Dictionary.Add throws ArgumentException if two complex elements with
                             // the same name both declare functions.
@@ -438,17 +435,17 @@ namespace SRODesktop.Helper
 
             foreach (string param in parameters)
             {
-                if (!string.IsNullOrEmpty(param.ToString().Trim()))
+                if (!string.IsNullOrEmpty(param.Trim()))
                 {
                     if (param.Contains('-'))
                     {
                         // Only the text after the first '-' is kept: "Operaciones-Moneda" gives
                         // "Moneda", and "A-B-C" gives "B".
-                        elementosAValidar.Add(param.Split('-')[1].ToString().Trim());
+                        elementosAValidar.Add(param.Split('-')[1].Trim());
                     }
                     else
                     {
-                        elementosAValidar.Add(param.ToString().Trim());
+                        elementosAValidar.Add(param.Trim());
                     }
 
                 }
@@ -478,14 +475,14 @@ namespace SRODesktop.Helper
                     // The key is the lowercased, trimmed values joined with '|' from the first
                     // non-empty one on. "USD " and "100" give "usd|100", so a later row with "usd"
                     // and "100" is its duplicate, and one with "usd1" and "00" is not.
-                    valorAValidar += (valorAValidar.Length > 0 ? "|" : "") + dr[s].ToString().ToLower().ToString().Trim();
+                    valorAValidar += (valorAValidar.Length > 0 ? "|" : "") + dr[s].ToString().ToLower().Trim();
                 }
 
                 // Rows whose key is empty are left out, so rows with all listed fields empty never
                 // count as duplicates.
-                if (!string.IsNullOrEmpty(valorAValidar.ToString().Trim()))
+                if (!string.IsNullOrEmpty(valorAValidar.Trim()))
                 {
-                    if (valorAValidar.ToString().Trim() != "elegir...")
+                    if (valorAValidar.Trim() != "elegir...")
                     {
                         universoValoresAValidar.Add(valorAValidar.ToLower().Trim());
                     }
@@ -542,8 +539,6 @@ namespace SRODesktop.Helper
         {
             string MensajeRetorno = "";
 
-            DataSet datosnuevos = ds;
-
             // "...ValidarCantidadTablaSegunFiltro:*Tipo:(1)-*Tipo:(2)" yields the filters
             // "*Tipo:(1)" and "*Tipo:(2)", so filter values cannot contain '-'.
             List<string> valoresComparar = funcioncompleta[0].Substring(funcioncompleta[0].IndexOf(':') + 1).Split('-').ToList();  //Extraigo los valores
@@ -581,9 +576,9 @@ namespace SRODesktop.Helper
                 Cantidad_A_Cumplir_Sobre_Xml = parameters[2].Trim();
             }
 
-            DataTable Tabla_Datos_Donde_Se_Verifca = datosnuevos.Tables[tabla_donde_verificar];
+            DataTable Tabla_Datos_Donde_Se_Verifica = ds.Tables[tabla_donde_verificar];
 
-            DataTable Tabla_Cantidad_A_Cumplir = datosnuevos.Tables[Cantidad_A_Cumplir_Sobre_Xml];
+            DataTable Tabla_Cantidad_A_Cumplir = ds.Tables[Cantidad_A_Cumplir_Sobre_Xml];
 
             foreach (DataRow dr in Tabla_Cantidad_A_Cumplir.Rows)
             {
@@ -596,7 +591,7 @@ namespace SRODesktop.Helper
                         + "] no debe tener como valor 0.";
 
                 int cantidadEncontradas = 0;
-                foreach (DataRow row in Tabla_Datos_Donde_Se_Verifca.Rows)
+                foreach (DataRow row in Tabla_Datos_Donde_Se_Verifica.Rows)
                 {
                     foreach (string valorexcl in valoresComparar)//aplica el filtro para que de foir true lo cuente
                     {
@@ -620,7 +615,7 @@ namespace SRODesktop.Helper
                 if (cantidadEncontradas != valor_numerico)
                 {
                     MensajeRetorno = MensajeRetorno + " El campo [" + tabla_verificar + "] de la tabla [" + Tabla_Cantidad_A_Cumplir.TableName +
-                        "] no coincide con los datos cargados en la tabla [" + Tabla_Datos_Donde_Se_Verifca.TableName + "].";
+                        "] no coincide con los datos cargados en la tabla [" + Tabla_Datos_Donde_Se_Verifica.TableName + "].";
 
                 }
             }
@@ -637,11 +632,9 @@ namespace SRODesktop.Helper
         {
             string MensajeRetorno = string.Empty;
 
-            DataSet datosnuevos = ds;
+            DataTable Tabla_Datos_Donde_Se_Verifica = ds.Tables[parameters[0].Trim()];
 
-            DataTable Tabla_Datos_Donde_Se_Verifca = datosnuevos.Tables[parameters[0].Trim()];
-
-            DataTable Tabla_Cantidad_A_Cumplir = datosnuevos.Tables[parameters[1].Trim()];
+            DataTable Tabla_Cantidad_A_Cumplir = ds.Tables[parameters[1].Trim()];
 
             string campoCantidadEsperada = parameters[2].Trim();
 
@@ -659,9 +652,9 @@ namespace SRODesktop.Helper
                 // Detail values containing '-' are compared by the lowercased, trimmed text before
                 // the first '-', so "ABC - Bonos" matches an id of "abc". The cast requires a
                 // string column.
-                cantidadCalculada = (from myRow in Tabla_Datos_Donde_Se_Verifca.Rows.Cast<DataRow>()
+                cantidadCalculada = (from myRow in Tabla_Datos_Donde_Se_Verifica.Rows.Cast<DataRow>()
                                       where (myRow[campoIdProducto].ToString().Contains('-') ? myRow[campoIdProducto]
-                                          .ToString().Substring(0, ((string)myRow[campoIdProducto]).IndexOf('-')).ToString().ToLower()
+                                          .ToString().Substring(0, ((string)myRow[campoIdProducto]).IndexOf('-')).ToLower()
                                           .Trim() : myRow[campoIdProducto].ToString()) == Identificacion_del_producto_Valor.ToLower().Trim()
                                       select myRow).Count();
 
@@ -684,11 +677,9 @@ namespace SRODesktop.Helper
         {
             string MensajeRetorno = string.Empty;
 
-            DataSet datosnuevos = ds;
+            DataTable Tabla_Datos_Donde_Se_Verifica = ds.Tables[parameters[0].Trim()];
 
-            DataTable Tabla_Datos_Donde_Se_Verifica = datosnuevos.Tables[parameters[0].Trim()];
-
-            DataTable Tabla_Cantidad_A_Cumplir = datosnuevos.Tables[parameters[1].Trim()];
+            DataTable Tabla_Cantidad_A_Cumplir = ds.Tables[parameters[1].Trim()];
 
             string campoValorIngresado = parameters[2].Trim();//VALOR_NOMINAL_POR_TITULO88X
             string campoSumatoria = parameters[3].Trim();//Monto_de_cada_pago88X
@@ -724,8 +715,6 @@ namespace SRODesktop.Helper
         {
             string MensajeRetorno = string.Empty;
 
-            DataSet datosnuevos = ds;
-
             //Extraigo el valor del "Label" que tengo que verificar que existe en la otra tabla
             string Label_hay_que_verificar = string.Empty;
 
@@ -760,9 +749,9 @@ namespace SRODesktop.Helper
                 tabla_para_validar = parameters[2].Trim();
             }
 
-            DataTable Tabla_Datos_Donde_Se_Verifica = datosnuevos.Tables[tabla_donde_verificar];
+            DataTable Tabla_Datos_Donde_Se_Verifica = ds.Tables[tabla_donde_verificar];
 
-            DataTable Tabla_Datos_Para_Validar = datosnuevos.Tables[tabla_para_validar];
+            DataTable Tabla_Datos_Para_Validar = ds.Tables[tabla_para_validar];
 
             bool encontrada = false;
 
@@ -783,7 +772,7 @@ namespace SRODesktop.Helper
                         // A value with '-' is reduced to the lowercased, trimmed text before the
                         // first '-'; a value without '-' is compared as it is. The cast requires a
                         // string column.
-                        Texto_Verificar = dr[Label_hay_que_verificar].ToString().Substring(0, ((string)dr[Label_hay_que_verificar]).IndexOf('-')).ToString().ToLower().Trim();
+                        Texto_Verificar = dr[Label_hay_que_verificar].ToString().Substring(0, ((string)dr[Label_hay_que_verificar]).IndexOf('-')).ToLower().Trim();
                     }
                     else
                     {
@@ -796,7 +785,7 @@ namespace SRODesktop.Helper
 
 
                         //agrego validacion que compara si el valor es igual
-                        if (txt.Trim() == Texto_Verificar.ToString())
+                        if (txt.Trim() == Texto_Verificar)
                         {
                             encontrada = true;
                         }
@@ -823,8 +812,6 @@ namespace SRODesktop.Helper
         public string ValidarExistenciaCampoTablaConFiltros(string[] funcioncompleta, string[] parameters, object[] parametros, DataSet ds)
         {
             string MensajeRetorno = string.Empty;
-
-            DataSet datosnuevos = ds;
 
             List<string> valoresComparar = funcioncompleta[0].Substring(funcioncompleta[0].IndexOf(':') + 1).Split('-').ToList();  //Extraigo los valores
 
@@ -862,9 +849,9 @@ namespace SRODesktop.Helper
                 tabla_para_validar = parameters[2].Trim();
             }
 
-            DataTable Tabla_Datos_Donde_Se_Verifica = datosnuevos.Tables[tabla_donde_verificar];
+            DataTable Tabla_Datos_Donde_Se_Verifica = ds.Tables[tabla_donde_verificar];
 
-            DataTable Tabla_Datos_Para_Validar = datosnuevos.Tables[tabla_para_validar];
+            DataTable Tabla_Datos_Para_Validar = ds.Tables[tabla_para_validar];
 
             bool encontrada = false;
 
@@ -879,7 +866,7 @@ namespace SRODesktop.Helper
                 {
                     // IndexOf('-') is used without a check, so every value in this column must
                     // contain '-'; one without it throws ArgumentOutOfRangeException.
-                    string Texto_Verificar = dr[Label_hay_que_verificar].ToString().Substring(0, ((string)dr[Label_hay_que_verificar]).IndexOf('-')).ToString().ToLower().Trim();
+                    string Texto_Verificar = dr[Label_hay_que_verificar].ToString().Substring(0, ((string)dr[Label_hay_que_verificar]).IndexOf('-')).ToLower().Trim();
 
                     foreach (DataRow row in Tabla_Datos_Donde_Se_Verifica.Rows)
                     {
@@ -900,7 +887,7 @@ namespace SRODesktop.Helper
                         }
 
                         //agrego validacion que compara si el valor es igual
-                        if (datosValidarConFiltro && txt.Trim() == Texto_Verificar.ToString())
+                        if (datosValidarConFiltro && txt.Trim() == Texto_Verificar)
                         {
                             encontrada = true;
                         }
@@ -931,8 +918,7 @@ namespace SRODesktop.Helper
             string MensajeRetorno = string.Empty;
 
             string grilla_donde_verificar = funcioncompleta[1].Split('-')[0].Trim();
-            DataSet datosnuevos = ds;
-            DataTable Tabla_Datos_Para_Validar = datosnuevos.Tables[grilla_donde_verificar];
+            DataTable Tabla_Datos_Para_Validar = ds.Tables[grilla_donde_verificar];
             string nombreElementoValidar = funcioncompleta[1].Split('-')[1].Split(':')[0].Trim();
             // The values are lowercased but split without trimming, so a space after a comma stays
             // part of the value that follows it.
@@ -977,8 +963,7 @@ namespace SRODesktop.Helper
             string MensajeRetorno = string.Empty;
 
             string grilla_donde_verificar = funcioncompleta[1].Split('-')[0].Trim();
-            DataSet datosnuevos = ds;
-            DataTable Tabla_Datos_Para_Validar = datosnuevos.Tables[grilla_donde_verificar];
+            DataTable Tabla_Datos_Para_Validar = ds.Tables[grilla_donde_verificar];
             string nombreElementoValidar = funcioncompleta[1].Split('-')[1].Split(':')[0].Trim();
             string[] valoresAValidar = funcioncompleta[1].Split('-')[1].Split(':')[1].Replace('(', ' ').Replace(')', ' ').Trim().ToLower().Split(',');
 
@@ -1036,8 +1021,8 @@ namespace SRODesktop.Helper
 
             List<string> valoresComparar = funcioncompleta[0].Substring(funcioncompleta[0].IndexOf(':') + 1).Split('-').ToList();  //Extraigo los valores
 
-            DataSet datosnuevos = ds; //Extraigo el nombre del "Label" que tengo qque ir a parar
-            DataTable Tabla_Datos_Donde_Se_Verifica = datosnuevos.Tables[parameters[0].Trim()];
+            //Extraigo el nombre del "Label" que tengo qque ir a parar
+            DataTable Tabla_Datos_Donde_Se_Verifica = ds.Tables[parameters[0].Trim()];
 
             //Extraigo el nombre de los "Label" que contienen los montos a comparar
             string elementoAComparar1 = string.Empty;
@@ -1343,9 +1328,9 @@ namespace SRODesktop.Helper
             // Split(':') on "...Rule:*Elemento:(Valor)" gives the rule, "*Elemento" and "(Valor)".
             string elementoExiste = funcioncompleta[0].Split(':')[1].Replace("*", string.Empty).Trim();
             string elementoValor = funcioncompleta[0].Split(':')[2].Replace("(", string.Empty).Replace(")", string.Empty).Trim();
-            string elementoExiste1 = ObtenerValorElemento(datos, elementoExiste);
+            string valorElementoExiste = ObtenerValorElemento(datos, elementoExiste);
             bool existeElementoValor = false;
-            if (elementoExiste1 == elementoValor)
+            if (valorElementoExiste == elementoValor)
             {
                 existeElementoValor = true;
             }
@@ -1383,14 +1368,14 @@ namespace SRODesktop.Helper
                 {
                     string textoEn3 = string.Empty;
                     string grilla = parameters[0].Split('-')[0].Trim();
-                    string ss = parameters[0].Split('-')[1].Split(':')[0].Trim();
+                    string columna = parameters[0].Split('-')[1].Split(':')[0].Trim();
 
-                    foreach (string ss1 in parameters)
+                    foreach (string parametro in parameters)
                     {
-                        string valor1 = ss1.Split('-')[1].Split(':')[1].Replace('(', ' ').Replace(')', ' ').Trim().ToLower();
-                        string[] valor2 = valor1.Split(';');
+                        string textoValores = parametro.Split('-')[1].Split(':')[1].Replace('(', ' ').Replace(')', ' ').Trim().ToLower();
+                        string[] valores = textoValores.Split(';');
 
-                        foreach (string s in valor2)
+                        foreach (string s in valores)
                         {
                             // Values already listed are skipped, so a value shared by several
                             // grids appears once in the message.
@@ -1400,7 +1385,7 @@ namespace SRODesktop.Helper
                     }
 
                     textoEn3 = textoEn3.TrimEnd(',');
-                    MensajeRetorno += string.Format("Debe existir al menos un elemento [{0}] con el atributo [{1}] con los valores:{2}", FormatearLabel(grilla), FormatearLabel(ss), textoEn3);
+                    MensajeRetorno += string.Format("Debe existir al menos un elemento [{0}] con el atributo [{1}] con los valores:{2}", FormatearLabel(grilla), FormatearLabel(columna), textoEn3);
 
                 }
             }
@@ -1408,7 +1393,7 @@ namespace SRODesktop.Helper
             //si es falso y el elemento 1 esta siendo reportado en el xml
             if (existeEnGrilla && !existeElementoValor)
             {
-                MensajeRetorno += string.Format("El elemento [{0}] se informa en [{1}], pero ha registrado información.", FormatearLabel(elementoExiste), elementoExiste1);
+                MensajeRetorno += string.Format("El elemento [{0}] se informa en [{1}], pero ha registrado información.", FormatearLabel(elementoExiste), valorElementoExiste);
             }
 
             return MensajeRetorno;
@@ -1431,12 +1416,12 @@ namespace SRODesktop.Helper
                 string grillaBandera = s.Split('-')[0].Trim();
                 DataTable Tabla_Datos_Para_Validar = datos.Tables[grillaBandera];
                 string campoBandera = s.Split('-')[1].Split(':')[0].Trim();
-                string[] valoresVuelos = s.Split('-')[1].Split(':')[1].Replace('(', ' ').Replace(')', ' ').Trim().ToLower().Split(';');
-                string[] valoresaereos = s.Split('-')[2].Split(':')[1].Replace('(', ' ').Replace(')', ' ').Trim().ToLower().Split(';');
+                string[] valoresPrimerGrupo = s.Split('-')[1].Split(':')[1].Replace('(', ' ').Replace(')', ' ').Trim().ToLower().Split(';');
+                string[] valoresSegundoGrupo = s.Split('-')[2].Split(':')[1].Replace('(', ' ').Replace(')', ' ').Trim().ToLower().Split(';');
 
                 foreach (DataRow dr in Tabla_Datos_Para_Validar.Rows)
                 {
-                    foreach (string s1 in valoresVuelos)
+                    foreach (string s1 in valoresPrimerGrupo)
                     {
                         if (dr[campoBandera].ToString().ToLower().Trim() == s1)
                         {
@@ -1445,7 +1430,7 @@ namespace SRODesktop.Helper
                         }
                     }
 
-                    foreach (string s1 in valoresaereos)
+                    foreach (string s1 in valoresSegundoGrupo)
                     {
                         if (dr[campoBandera].ToString().ToLower().Trim() == s1)
                         {
@@ -1472,23 +1457,23 @@ namespace SRODesktop.Helper
                     string textoEn3 = string.Empty;
 
                     string grilla = parameters[0].Split('-')[0].Trim();
-                    string ss = parameters[0].Split('-')[1].Split(':')[0].Trim();
+                    string columna = parameters[0].Split('-')[1].Split(':')[0].Trim();
 
-                    foreach (string ss1 in parameters)
+                    foreach (string parametro in parameters)
                     {
-                        string valor1 = ss1.Split('-')[1].Split(':')[1].Replace('(', ' ').Replace(')', ' ').Trim().ToLower();
-                        string[] valor2 = valor1.Split(';');
+                        string textoValores = parametro.Split('-')[1].Split(':')[1].Replace('(', ' ').Replace(')', ' ').Trim().ToLower();
+                        string[] valoresPrimerGrupo = textoValores.Split(';');
 
-                        valor1 = ss1.Split('-')[2].Split(':')[1].Replace('(', ' ').Replace(')', ' ').Trim().ToLower();
-                        string[] valor3 = valor1.Split(';');
+                        textoValores = parametro.Split('-')[2].Split(':')[1].Replace('(', ' ').Replace(')', ' ').Trim().ToLower();
+                        string[] valoresSegundoGrupo = textoValores.Split(';');
 
-                        foreach (string s in valor2)
+                        foreach (string s in valoresPrimerGrupo)
                         {
                             if (!textoEn3.Contains(s + ","))
                                 textoEn3 = textoEn3 + " " + s + ",";
                         }
 
-                        foreach (string s in valor3)
+                        foreach (string s in valoresSegundoGrupo)
                         {
                             if (!textoEn3.Contains(s + ","))
                                 textoEn3 = textoEn3 + " " + s + ",";
@@ -1496,7 +1481,7 @@ namespace SRODesktop.Helper
                     }
 
                     textoEn3 = textoEn3.TrimEnd(',');
-                    MensajeRetorno += string.Format("En la grilla [{0}] para el campo [{1}] NO pueden coexistir filas con los valores:{2}", FormatearLabel(grilla), FormatearLabel(ss), textoEn3);
+                    MensajeRetorno += string.Format("En la grilla [{0}] para el campo [{1}] NO pueden coexistir filas con los valores:{2}", FormatearLabel(grilla), FormatearLabel(columna), textoEn3);
                 }
             }
 
@@ -1545,21 +1530,18 @@ namespace SRODesktop.Helper
 
             string tablaContraparte = funcioncompleta[1];
             string tablacondicional = funcioncompleta[2];
-            string[] s = funcioncompleta[3].Split(',');
-            string elementoCondicion1 = s[0].Split(':')[0];
+            string[] condiciones = funcioncompleta[3].Split(',');
+            string elementoCondicion1 = condiciones[0].Split(':')[0];
             string tablacondicional_valor = ds.Tables[tablacondicional].Rows[0][elementoCondicion1].ToString();
 
-            string[] s2 = funcioncompleta[3].Split(',');
-            string valorCondicion1 = s2[0].Split(':')[1].Replace('(', ' ').Replace(')', ' ').Trim();
-            string[] s3 = funcioncompleta[3].Split(',');
-            string elementoCondicion2 = s3[1].Split(':')[0];
+            string valorCondicion1 = condiciones[0].Split(':')[1].Replace('(', ' ').Replace(')', ' ').Trim();
+            string elementoCondicion2 = condiciones[1].Split(':')[0];
 
             // When the counterpart table is absent or empty, nothing is checked.
             if (ds.Tables.Contains(tablaContraparte) && ds.Tables[tablaContraparte].Rows.Count > 0)
             {
                 string tablaContraparte_valor = ds.Tables[tablaContraparte].Rows[0][elementoCondicion2].ToString();
-                string[] s4 = funcioncompleta[3].Split(',');
-                string valorCondicion2 = s4[1].Split(':')[1].Replace('(', ' ').Replace(')', ' ').Trim();
+                string valorCondicion2 = condiciones[1].Split(':')[1].Replace('(', ' ').Replace(')', ' ').Trim();
 
                 if (tablacondicional_valor == valorCondicion1)
                 {
@@ -1681,9 +1663,9 @@ namespace SRODesktop.Helper
                                     mensaje += ValorUnivocoEnColumna(funcioncompleta, parameters, parametros, key, ds);
                                 }
 
-                                if (mensaje.ToString() != "")
+                                if (mensaje != "")
                                 {
-                                    mensajesError.Add(mensaje.ToString());
+                                    mensajesError.Add(mensaje);
                                 }
 
                             }
@@ -1712,8 +1694,8 @@ namespace SRODesktop.Helper
                                             msj += retorno;
                                     }
 
-                                    if (msj.ToString() != "")
-                                        mensajesError.Add(msj.ToString());
+                                    if (msj != "")
+                                        mensajesError.Add(msj);
                                 }
                             }
                         }
@@ -2548,13 +2530,13 @@ namespace SRODesktop.Helper
             }
             else if (funcioncompleta[0].Contains("ValidarPrimaSeguros"))
             {
-                string tbl = ((string)parameters[1]).Split('.')[0];
+                string tbl = parameters[1].Split('.')[0];
                 DataTable dt = getDataTableFrom(tbl, ds);
                 resultado = resultado + GestorValidaciones.GetInstance.ValidarPrimaSeguros(dt, parameters, parametros);
             }
             else if (funcioncompleta[0].Contains("ValidarValorAsegurado"))
             {
-                string tbl = ((string)parameters[1]).Split('.')[0];
+                string tbl = parameters[1].Split('.')[0];
                 DataTable dt = getDataTableFrom(tbl, ds);
                 resultado = resultado + GestorValidaciones.GetInstance.ValidarValorAsegurado(dt, parameters, parametros);
             }
@@ -2571,19 +2553,19 @@ namespace SRODesktop.Helper
             }
             else if (funcioncompleta[0].Contains("ValidarMaxOcurrsByCondicionExt"))
             {
-                string tbl = ((string)parameters[2]).Split('.')[0];
+                string tbl = parameters[2].Split('.')[0];
                 DataTable dt = getDataTableFrom(tbl, ds);
                 resultado = resultado + GestorValidaciones.GetInstance.ValidarMaxOcurrsByCondicionExt(dt, parameters, parametros);
             }
             else if (funcioncompleta[0].Contains("ValidarMaxOcurrs"))
             {
-                string tbl = ((string)parameters[0]).Split('.')[0];
+                string tbl = parameters[0].Split('.')[0];
                 DataTable dt = getDataTableFrom(tbl, ds);
                 resultado = resultado + GestorValidaciones.GetInstance.ValidarMaxOcurrs(dt, parameters);
             }
             else if (funcioncompleta[0].Contains("ValidarTotalPorSumatoria"))
             {
-                string tbl = ((string)parameters[1]).Split('.')[0];
+                string tbl = parameters[1].Split('.')[0];
                 DataTable dt = getDataTableFrom(tbl, ds);
                 resultado = resultado + GestorValidaciones.GetInstance.ValidarTotalPorSumatoria(dt, parameters, parametros);
             }
@@ -2597,7 +2579,7 @@ namespace SRODesktop.Helper
                 resultado = resultado + GestorValidaciones.GetInstance.ValidarTipoPersonaSegunRol(parameters, parametros);
             else if (funcioncompleta[0].Contains("ValidarFechas"))
             {
-                string tbl = ((string)parameters[1]).Split('.')[0];
+                string tbl = parameters[1].Split('.')[0];
                 DataTable _dt = getDataTableFrom(tbl, ds);
                 resultado = resultado + GestorValidaciones.GetInstance.ValidarFechasTbl(parameters, parametros, _dt);
             }
