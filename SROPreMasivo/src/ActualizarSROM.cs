@@ -193,7 +193,7 @@ namespace SROPreMasivo
             {
                 foreach (SROMasivo.SROService.ResponseEnviarArchivos archivo in ArchivoTransferidos)
                 {
-                    string archivoBackUp = RutaDentroDeCarpeta(@ConfigurationSettings.AppSettings["UpdateBackFolder"], archivo.FileName);
+                    string archivoBackUp = RutaDentroDeCarpeta(ConfigurationSettings.AppSettings["UpdateBackFolder"], archivo.FileName);
                     string archivoOriginal = RutaDentroDeCarpeta(Application.StartupPath, archivo.FileName);
                     if (new FileInfo(archivoBackUp).Exists)
                     {               
